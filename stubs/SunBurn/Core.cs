@@ -1,0 +1,227 @@
+// Stand-in for SunBurn (Synapse Gaming's lighting renderer), namespace SynapseGaming.LightingSystem.Core:
+// the scene interface and its managers keep what is submitted to them; nothing is rendered.
+using System.Collections.Generic;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+using SynapseGaming.LightingSystem.Rendering;
+
+namespace SynapseGaming.LightingSystem.Core
+{
+    #region Enums
+
+    /// <summary>
+    /// How an object is shown. Every spelling the game uses; the aliases share a value.
+    /// </summary>
+    [System.Flags]
+    public enum ObjectVisibility
+    {
+        None = 0,
+        Rendered = 1,
+        CastShadows = 2,
+        RenderedAndCastShadow = Rendered | CastShadows,
+        Full = RenderedAndCastShadow,
+        RenderFull = RenderedAndCastShadow,
+        All = RenderedAndCastShadow,
+        Hidden = None,
+        Cameras = None,
+        OnlyTransparency = 4,
+        OnlyReflections = 8,
+        OnlyRenderBuffers = 16
+    }
+
+    /// <summary>
+    /// How a scene object is updated.
+    /// </summary>
+    public enum UpdateType
+    {
+        None,
+        Automatic
+    }
+
+    /// <summary>
+    /// Quality of the frame buffers.
+    /// </summary>
+    public enum DetailPreference
+    {
+        High,
+        Medium,
+        Low
+    }
+
+    #endregion
+
+    #region Managers
+
+    /// <summary>
+    /// Keeps the scene objects submitted to the scene.
+    /// </summary>
+    public interface IObjectManager
+    {
+        void Submit(SceneObject obj);
+    }
+
+    /// <summary>
+    /// Keeps the avatars submitted to the scene.
+    /// </summary>
+    public interface IAvatarManager
+    {
+        void Submit(Avatar avatar);
+        void Remove(Avatar avatar);
+    }
+
+    /// <summary>
+    /// Keeps the light rigs submitted to the scene.
+    /// </summary>
+    public interface ILightManager
+    {
+        void Submit(Scene scene);
+    }
+
+    /// <summary>
+    /// Renders the scene (draws nothing here).
+    /// </summary>
+    public interface IRenderManager
+    {
+        void Render();
+    }
+
+    /// <summary>
+    /// Keeps the resources whose ownership was handed to the scene.
+    /// </summary>
+    public interface IResourceManager
+    {
+        void AssignOwnership(object resource);
+    }
+
+    /// <summary>
+    /// The default managers: each keeps what it is given in a list.
+    /// </summary>
+    public class SceneManagers : IObjectManager, IAvatarManager, ILightManager, IRenderManager, IResourceManager
+    {
+        public List<SceneObject> Objects = new List<SceneObject>();
+        public List<Avatar> Avatars = new List<Avatar>();
+        public List<Scene> Lights = new List<Scene>();
+        public List<object> Resources = new List<object>();
+
+        public void Submit(SceneObject obj) { Objects.Add(obj); }
+        public void Submit(Avatar avatar) { Avatars.Add(avatar); }
+        public void Remove(Avatar avatar) { Avatars.Remove(avatar); }
+        public void Submit(Scene scene) { Lights.Add(scene); }
+        public void Render() { }
+        public void AssignOwnership(object resource) { Resources.Add(resource); }
+
+        /// <summary>
+        /// Forgets everything.
+        /// </summary>
+        public void Clear()
+        {
+            Objects.Clear();
+            Avatars.Clear();
+            Lights.Clear();
+            Resources.Clear();
+        }
+    }
+
+    #endregion
+
+    /// <summary>
+    /// The scene: gives access to its managers.
+    /// </summary>
+    public class SceneInterface
+    {
+        SceneManagers managers = new SceneManagers();
+
+        /// <summary>Managers added besides the default ones (e.g. collision).</summary>
+        public List<object> Managers = new List<object>();
+        public bool ShowStatistics;
+
+        public SceneInterface(GraphicsDeviceManager graphics) { }
+
+        public IObjectManager ObjectManager { get { return managers; } }
+        public IAvatarManager AvatarManager { get { return managers; } }
+        public ILightManager LightManager { get { return managers; } }
+        public IRenderManager RenderManager { get { return managers; } }
+        public IResourceManager ResourceManager { get { return managers; } }
+
+        public void CreateDefaultManagers(bool editor) { }
+        public void AddManager(object manager) { Managers.Add(manager); }
+        public void Update(GameTime gameTime) { }
+        public void BeginFrameRendering(SceneState state) { }
+        public void EndFrameRendering() { }
+
+        public void Unload()
+        {
+            managers.Clear();
+            Managers.Clear();
+        }
+    }
+
+    /// <summary>
+    /// Per-frame rendering state.
+    /// </summary>
+    public class SceneState
+    {
+        public void BeginFrameRendering(Matrix view, Matrix projection, GameTime gameTime, SceneEnvironment environment,
+            FrameBuffers frameBuffers, bool renderingToScreen) { }
+
+        public void EndFrameRendering() { }
+    }
+
+    /// <summary>
+    /// The renderer's frame buffers (none are made here).
+    /// </summary>
+    public class FrameBuffers
+    {
+        public FrameBuffers(GraphicsDeviceManager graphics, DetailPreference targetDetail, DetailPreference shadowDetail) { }
+    }
+
+    /// <summary>
+    /// The lighting system itself.
+    /// </summary>
+    public class LightingSystemManager
+    {
+        public LightingSystemManager(GameServiceContainer services, ContentManager content) { }
+
+        public void Unload() { }
+    }
+
+    /// <summary>
+    /// Rendering preferences.
+    /// </summary>
+    public class LightingSystemPreferences
+    {
+    }
+
+    /// <summary>
+    /// Fog, bloom and exposure settings of a scene (loaded as content).
+    /// </summary>
+    public class SceneEnvironment
+    {
+    }
+
+    /// <summary>
+    /// Reads a SceneEnvironment .xnb (no payload).
+    /// </summary>
+    public class SceneEnvironmentReader : ContentTypeReader<SceneEnvironment>
+    {
+        protected override SceneEnvironment Read(ContentReader input, SceneEnvironment existingInstance)
+        {
+            return existingInstance ?? new SceneEnvironment();
+        }
+    }
+
+    /// <summary>
+    /// An object the physics can move.
+    /// </summary>
+    public interface IMovableObject
+    {
+    }
+
+    /// <summary>
+    /// The on-screen console.
+    /// </summary>
+    public static class SystemConsole
+    {
+        public static void AddMessage(string message, float time) { }
+    }
+}
