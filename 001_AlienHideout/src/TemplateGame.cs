@@ -7,23 +7,16 @@ using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using SynapseGaming.LightingSystem.Animation;
 using SynapseGaming.LightingSystem.Core;
-using SynapseGaming.LightingSystem.Effects;
 using SynapseGaming.LightingSystem.Editor;
-using SynapseGaming.LightingSystem.Editor.Popups;
 using SynapseGaming.LightingSystem.Rendering;
-using SynapseGaming.LightingSystem.Shadows;
-using SynapseGaming.LightingSystem.Primitives;
 
-using YEngine.myGameComponents;
 using YEngine;
 using Microsoft.Xna.Framework.Media;
 using GameTemplateUpdated;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Avatar_Custom_Animation;
 
 #endregion
 

@@ -39,17 +39,17 @@ namespace AlienHideout
                     //Create bullet list
                     for (int j = 0; j < 20; j++)
                     {
-                        Bullet bullet = new Bullet();
-                        bullet.body = new GameObject(ref gunModel, new Vector3(-1000, 0, -1000), BoundingBoxTypes.Sphere);  
+                        Bullet ufoBullet = new Bullet();
+                        ufoBullet.body = new GameObject(ref gunModel, new Vector3(-1000, 0, -1000), BoundingBoxTypes.Sphere);  
 
-                        bullet.body.SetBoundaryPoints(minPos, maxPos);
-                        bullet.body.IsDisposable = false;
-                        bullet.body.Scale = new Vector3(0.25f);
-                        bullet.body.BoundingBoxSize = new Vector3(2f);
-                        bullet.World = Matrix.CreateRotationY(bullet.body.EulerRotation.Y) * Matrix.CreateRotationX(bullet.body.EulerRotation.X) * Matrix.CreateRotationZ(bullet.body.EulerRotation.Z) * Matrix.CreateScale(bullet.body.Scale) * Matrix.CreateTranslation(bullet.body.Position);
-                        LoadEffect(bullet.body.Model, ref bullet.World, ref bullet.sceneObject);
+                        ufoBullet.body.SetBoundaryPoints(minPos, maxPos);
+                        ufoBullet.body.IsDisposable = false;
+                        ufoBullet.body.Scale = new Vector3(0.25f);
+                        ufoBullet.body.BoundingBoxSize = new Vector3(2f);
+                        ufoBullet.World = Matrix.CreateRotationY(ufoBullet.body.EulerRotation.Y) * Matrix.CreateRotationX(ufoBullet.body.EulerRotation.X) * Matrix.CreateRotationZ(ufoBullet.body.EulerRotation.Z) * Matrix.CreateScale(ufoBullet.body.Scale) * Matrix.CreateTranslation(ufoBullet.body.Position);
+                        LoadEffect(ufoBullet.body.Model, ref ufoBullet.World, ref ufoBullet.sceneObject);
 
-                        ufo.lstbullet.Add(bullet);
+                        ufo.lstbullet.Add(ufoBullet);
                     }
 
                     ufo.IsAttack = false;

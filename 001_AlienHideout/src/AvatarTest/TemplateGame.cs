@@ -17,7 +17,7 @@ namespace AlienHideout
     /// <summary>
     /// This is the main type for your game
     /// </summary>
-    public class TemplateGame : Microsoft.Xna.Framework.Game
+    public partial class TemplateGame : Microsoft.Xna.Framework.Game
     {
         protected override void Draw(GameTime gameTime)
         {

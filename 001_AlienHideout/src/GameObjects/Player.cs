@@ -11,18 +11,9 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using SynapseGaming.LightingSystem.Core; 
 using SynapseGaming.LightingSystem.Editor; 
-using SynapseGaming.LightingSystem.Effects; 
-using SynapseGaming.LightingSystem.Helpers; 
-using SynapseGaming.LightingSystem.Lights;
-using AvatarExtensions;
-using SynapseGaming.LightingSystem.Animation;
 using SynapseGaming.LightingSystem.Collision;
-using SynapseGaming.LightingSystem.Content;
 using SynapseGaming.LightingSystem.Core;
-using SynapseGaming.LightingSystem.Effects;
 using SynapseGaming.LightingSystem.Editor;
-using SynapseGaming.LightingSystem.Lights;
-using SynapseGaming.LightingSystem.Physics;
 using SynapseGaming.LightingSystem.Rendering;
 
 using YEngine;

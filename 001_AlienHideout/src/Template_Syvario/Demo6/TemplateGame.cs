@@ -3,9 +3,6 @@ using System.Linq;
 using SynapseGaming.LightingSystem.Core;
 using SynapseGaming.LightingSystem.Rendering;
 using YEngine;
-using YEngine.AI;
-using YEngine.FSM;
-using XNAnimation;
 #if WINDOWS_PHONE
 using Microsoft.Phone.Tasks;
 #else

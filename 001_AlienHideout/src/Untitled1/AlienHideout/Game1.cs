@@ -11,20 +11,12 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Storage;
-using XNAnimation;
-using XNAnimation.Controllers;
-using XNAnimation.Effects;
 using System.Threading;
-using Microsoft.Xna.Framework.Video;
 using Microsoft.Xna.Framework.Media;
 using GameTemplateUpdated;
 using YEngine;
 using SynapseGaming.LightingSystem.Core;
 using SynapseGaming.LightingSystem.Rendering;
-using SynapseGaming.LightingSystem.Effects;
-using SynapseGaming.LightingSystem.Lights;
-using SynapseGaming.LightingSystem.Shadows;
-using SynapseGaming.LightingSystem.Input;
 using SynapseGaming.LightingSystem.Editor;
 using SynapseGaming.LightingSystem.Collision;
 
@@ -120,7 +112,6 @@ namespace AlienHideout
         Video myLogoVideo;
 
         //enums
-        enum GamePlayState { PlayScreen, PauseMenuScreen, SettingsScreen, HelpMenuScreen, EndGameScreen, PauseGameScreen, LoadingContent, LoosingScreen, ObjectiveMessage, SunburstScreen, SunburnScreen, LOGO }
         GamePlayState gameState;
 
         string trailModeMsg;

@@ -14,18 +14,7 @@ using DPSF.ParticleSystems;
 using SynapseGaming.LightingSystem.Core;
 using SynapseGaming.LightingSystem.Rendering;
 using SynapseGaming.LightingSystem.Editor;
-using SynapseGaming.LightingSystem.Editor.Controls.Object;
-using SynapseGaming.LightingSystem.Editor.Controls.Animation;
-using SynapseGaming.LightingSystem.Animation;
-using SynapseGaming.LightingSystem.Effects;
-using SynapseGaming.LightingSystem.Lights;
-using SynapseGaming.LightingSystem.Primitives;
-using SynapseGaming.LightingSystem.Rendering.Passes;
-using SynapseGaming.LightingSystem.Editor.Controls.Lights;
-using SynapseGaming.LightingSystem.Game;
 
-using XNAnimation;
-using XNAnimation.Controllers;
 using YEngine;
 using GameTemplateUpdated;
 

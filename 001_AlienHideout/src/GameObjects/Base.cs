@@ -1,0 +1,9 @@
+namespace GameTemplateUpdated
+{
+    /// <summary>
+    /// An alien base.
+    /// </summary>
+    public class Base : SunburnObject
+    {
+    }
+}
