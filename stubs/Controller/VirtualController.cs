@@ -36,6 +36,9 @@ namespace XboxController
         [DllImport(Sdl)] static extern int SDL_JoystickSetVirtualAxis(IntPtr joystick, int axis, short value);
         [DllImport(Sdl)] static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte value);
 
+        [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+        delegate int RumbleCallback(IntPtr userdata, ushort low, ushort high);
+
         const int AxisLeftX = 0, AxisLeftY = 1, AxisRightX = 2, AxisRightY = 3, AxisTriggerLeft = 4, AxisTriggerRight = 5;
 
         /// <summary>XNA button -> SDL_CONTROLLER_BUTTON_* (triggers are axes, see SetTriggers).</summary>
@@ -72,6 +75,9 @@ namespace XboxController
         float leftTrigger, rightTrigger;
         readonly List<KeyValuePair<double, string[]>> script = new List<KeyValuePair<double, string[]>>();
         int nextLine;
+        /// <summary>SDL may call it after a test's controller is gone: one static callback, the controller by a weak handle.</summary>
+        static readonly RumbleCallback rumble = OnRumble;
+        GCHandle self;
 
         #endregion
 
@@ -81,10 +87,15 @@ namespace XboxController
         public VirtualController(Game game)
             : base(game)
         {
+            self = GCHandle.Alloc(this, GCHandleType.Weak);
             Attach();
         }
 
         public bool IsAttached { get { return joystick != IntPtr.Zero; } }
+
+        /// <summary>Speeds of the two vibration motors (0..1) as the game last set them (SDL rumble).</summary>
+        public float LeftMotor { get; private set; }
+        public float RightMotor { get; private set; }
 
         #region Attach / detach
 
@@ -102,6 +113,8 @@ namespace XboxController
             desc.type = 1;      // SDL_JOYSTICK_TYPE_GAMECONTROLLER
             desc.naxes = 6;
             desc.nbuttons = 15;
+            desc.Rumble = Marshal.GetFunctionPointerForDelegate(rumble);
+            desc.userdata = GCHandle.ToIntPtr(self);
             deviceIndex = SDL_JoystickAttachVirtualEx(ref desc);
             if (deviceIndex < 0)
             {
@@ -174,6 +187,17 @@ namespace XboxController
             // SDL maps a virtual controller's trigger axis from its full range onto 0..32767.
             SetAxis(AxisTriggerLeft, MathHelper.Clamp(left, 0, 1) * 2 - 1);
             SetAxis(AxisTriggerRight, MathHelper.Clamp(right, 0, 1) * 2 - 1);
+        }
+
+        static int OnRumble(IntPtr userdata, ushort low, ushort high)
+        {
+            VirtualController controller = GCHandle.FromIntPtr(userdata).Target as VirtualController;
+            if (controller != null)
+            {
+                controller.LeftMotor = low / 65535f;
+                controller.RightMotor = high / 65535f;
+            }
+            return 0;
         }
 
         void SetButtons(Buttons buttons, bool down)
