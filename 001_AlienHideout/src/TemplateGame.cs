@@ -329,6 +329,8 @@ namespace AlienHideout
                             }
 
 
+                            // resume what a pause stopped (the engine never passes through Loading after one)
+                            ResumeSound_Vibration();
                             SceneEnv.UpdateVibration();
 
 
