@@ -28,6 +28,15 @@ namespace AlienHideout.Tests
         public TimeSpan Timeout = TimeSpan.FromSeconds(20);
         Exception failure;
 
+        /// <summary>
+        /// A closing game lets SDL unload the GL libraries, while the GL entry points that MonoGame took for the first
+        /// game still point into them: libGLdispatch stays loaded so that the next games of this process start.
+        /// </summary>
+        static GameRun()
+        {
+            NativeLibrary.TryLoad("libGLdispatch.so.0", out _);
+        }
+
         GameRun(TemplateGame game) : base(game)
         {
             TheGame = game;
