@@ -226,8 +226,8 @@ namespace AlienHideout
             Content.RootDirectory = "Content";
 
             Components.Add(new Microsoft.Xna.Framework.GamerServices.GamerServicesComponent(this));
-            graphics.PreferredBackBufferWidth = 800;
-            graphics.PreferredBackBufferHeight = 600;
+            graphics.PreferredBackBufferWidth = 1280;
+            graphics.PreferredBackBufferHeight = 720;
             graphics.PreferMultiSampling = false;
             graphics.SynchronizeWithVerticalRetrace = false;
             graphics.PreparingDeviceSettings +=
