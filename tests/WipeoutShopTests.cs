@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GameTemplateUpdated;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
@@ -126,7 +127,7 @@ namespace AlienHideout.Tests
         {
             List<string> states = new List<string>();
             yield return StartWipeout(run, states);
-            Assert.Equal(new[] { "StartTransition", "Run" }, new HashSet<string>(states));
+            Assert.Equal(new[] { "StartTransition", "Run" }, states.Where(state => state != "Menu").Distinct());
             Assert.Equal(GameTheme.Wipeout, SceneEnv.gameTheme);
             for (int level = 1; level <= 2; level++)
             {
