@@ -28,6 +28,15 @@ namespace AlienHideout.Tests
         public TimeSpan Timeout = TimeSpan.FromSeconds(20);
         Exception failure;
 
+        /// <summary>
+        /// MonoGame loads the GL entry points once per process, and each game's end (SDL_Quit) unloads the GL
+        /// library: keeping it loaded keeps those entry points valid for the next game in this process.
+        /// </summary>
+        static GameRun()
+        {
+            NativeLibrary.TryLoad("libGL.so.1", out IntPtr libGL);
+        }
+
         GameRun(TemplateGame game) : base(game)
         {
             TheGame = game;
@@ -41,6 +50,14 @@ namespace AlienHideout.Tests
         public static void Play(Func<GameRun, IEnumerable<object>> script)
         {
             Environment.SetEnvironmentVariable("ALIENHIDEOUT_STORAGE", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "alienhideout-tests"));
+            // a new process starts with no game objects: the game adds its own to these static lists as it loads
+            GameTemplateUpdated.Player.lstgrenade.Clear();
+            GameTemplateUpdated.Player.lstMachineItem.Clear();
+            GameTemplateUpdated.Player.lstWeapon.Clear();
+            GameTemplateUpdated.Player.lstAvailableWeapons.Clear();
+            GameTemplateUpdated.SceneEnv.lstufo.Clear();
+            GameTemplateUpdated.SceneEnv.lstAliens.Clear();
+            GameTemplateUpdated.SceneEnv.lstCropMachines.Clear();
             using (TemplateGame game = new TemplateGame())
             {
                 GameRun run = new GameRun(game);
