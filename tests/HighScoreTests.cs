@@ -1,0 +1,273 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using GameTemplateUpdated;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Storage;
+using Xunit;
+using YEngine;
+
+namespace AlienHideout.Tests
+{
+    public class HighScoreTests
+    {
+        static string FreshStorage()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "alienhideout-scores-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(path);
+            return path;
+        }
+
+        static string ScoreFile(string storage)
+        {
+            return Path.Combine(storage, "AlienHideout", "highscores.lst");
+        }
+
+        static HighScoreData Scores
+        {
+            get { return (HighScoreData)GlobalVariablePool.GetValue("HighScoreData"); }
+        }
+
+        /// <summary>The row of the player in that mode, or -1.</summary>
+        static int Row(string name, string mode)
+        {
+            HighScoreData data = Scores;
+            for (int i = 0; i < data.Count; i++)
+                if (data.PlayerName[i] == name && data.GameThemes[i] == mode)
+                    return i;
+            return -1;
+        }
+
+        /// <summary>
+        /// Plays a script; then clears what the exit dialog leaves in the statics, as a new process would have it.
+        /// </summary>
+        static void Play(Func<GameRun, IEnumerable<object>> script)
+        {
+            try
+            {
+                GameRun.Play(script);
+            }
+            finally
+            {
+                LevelManager.confirmExit = false;
+                Engine.TriggerState = TriggerStates.Unset;
+            }
+        }
+
+        /// <summary>
+        /// Presses a pad button until the game's pad device has seen it, then releases it (a press and
+        /// release within one tick of catch-up updates would go unseen).
+        /// </summary>
+        static IEnumerable<object> Tap(GameRun run, Buttons button)
+        {
+            run.Pad.Press(button);
+            yield return () => Engine.GamePadDevice.IsButtonDown(button);
+            run.Pad.Release(button);
+            yield return () => !Engine.GamePadDevice.IsButtonDown(button);
+        }
+
+        /// <summary>Start screen -> Start -> storage asked for (as at a new start, in that folder) -> main menu.</summary>
+        static IEnumerable<object> ToMainMenu(GameRun run, string storage)
+        {
+            Environment.SetEnvironmentVariable("ALIENHIDEOUT_STORAGE", storage);
+            LevelManager.decisionState = DecisionState.none;
+            yield return run.InState("StartScreen");
+            yield return Tap(run, Buttons.Start);
+            yield return run.InState("Menu");
+        }
+
+        /// <summary>
+        /// In play, meets the level's objectives through the game's own counters (as shooting, bombing and
+        /// burning would), waits for the level end screen and checks what UpdateScoreData recorded.
+        /// </summary>
+        static IEnumerable<object> FinishLevel(GameRun run, string mode)
+        {
+            yield return run.InState("Run");
+            int level = SceneEnv.currentLevel;
+            SceneEnv.MiniBaseDestroyed = true;
+            SceneEnv.totalUFOsKilled = SceneEnv.levelUFOsMaxForWO[level];
+            SceneEnv.totalCCMSKilled = SceneEnv.levelCCMSMaxForWO[level];
+            SceneEnv.NoofAliensShot = SceneEnv.totalAlientobeShot;
+            int shot = SceneEnv.totalAlientobeShot;
+            yield return run.InState("LevelEndScreen");
+            int row = Row("Player", mode);
+            Assert.True(row >= 0, "no entry for Player in " + mode);
+            Assert.Equal(level, Scores.Level[row]);
+            Assert.Equal(shot, Scores.Score[row]);
+        }
+
+        /// <summary>Level end screen -> A -> next level -> Start -> pause -> Back To Menu -> the start screen.</summary>
+        static IEnumerable<object> NextLevelThenBackToMenu(GameRun run)
+        {
+            yield return Tap(run, Buttons.A);
+            if (SceneEnv.gameTheme == GameTheme.Adventure)
+            {
+                yield return run.InState("ObjectiveScreen");
+                yield return Tap(run, Buttons.A);
+            }
+            yield return run.InState("Run");
+            yield return Tap(run, Buttons.Start);
+            yield return () => Engine.IsPaused;
+            yield return Tap(run, Buttons.DPadDown);
+            yield return Tap(run, Buttons.DPadDown);
+            yield return Tap(run, Buttons.A);
+            yield return run.InState("StartScreen");
+        }
+
+        /// <summary>Main menu -> down to Hall of Fame [13] -> A: the screen that lists HighScoreData.</summary>
+        static IEnumerable<object> OpenHallOfFame(GameRun run, string mode)
+        {
+            MenuSystem menus = run.Field<LevelManager>("levelManager").MenuSystem;
+            for (int i = 0; i < 3; i++)
+                yield return Tap(run, Buttons.DPadDown);
+            yield return Tap(run, Buttons.A);
+            Assert.Same(menus.MenuScreens[13], menus.ActiveScreen);
+            Assert.Same(menus.HighScoreScreen, menus.ActiveScreen);
+            Assert.True(Row("Player", mode) >= 0);
+        }
+
+        /// <summary>
+        /// Back until the exit dialog shows, then A: the game's exit (TriggerState SelectButton, which
+        /// TemplateGame.Update turns into Exit(); the run then exits, and UnloadContent runs).
+        /// </summary>
+        static IEnumerable<object> Exit(GameRun run)
+        {
+            while (!LevelManager.confirmExit)
+                yield return Tap(run, Buttons.B);
+            run.Pad.Press(Buttons.A);
+            yield return () => Engine.TriggerState == TriggerStates.SelectButton;
+            run.Pad.Release(Buttons.A);
+        }
+
+        /// <summary>Job 11 in trial: the level end is recorded, Hall of Fame shows it, and nothing is written.</summary>
+        [Fact]
+        public void TrialLevelEndIsRecordedAndListedButNotWritten()
+        {
+            string storage = FreshStorage();
+            try
+            {
+                Play(run => TrialScript(run, storage));
+                Assert.False(File.Exists(ScoreFile(storage)));
+            }
+            finally
+            {
+                Directory.Delete(storage, true);
+            }
+        }
+
+        IEnumerable<object> TrialScript(GameRun run, string storage)
+        {
+            yield return ToMainMenu(run, storage);
+            yield return Tap(run, Buttons.A);
+            yield return Tap(run, Buttons.A);
+            yield return run.InState("IntroScreen");
+            yield return Tap(run, Buttons.A);
+            yield return run.InState("ObjectiveScreen");
+            yield return Tap(run, Buttons.A);
+            yield return FinishLevel(run, "Adventure");
+            yield return NextLevelThenBackToMenu(run);
+            yield return Tap(run, Buttons.Start);
+            yield return run.InState("Menu");
+            yield return OpenHallOfFame(run, "Adventure");
+            yield return Exit(run);
+        }
+
+        /// <summary>
+        /// Job 11 in full mode: a Wipeout level end is written on exit to highscores.lst, loaded at the next
+        /// start and listed again in Hall of Fame.
+        /// </summary>
+        [Fact]
+        public void FullModeScoresAreWrittenOnExitAndListedAtTheNextStart()
+        {
+            string storage = FreshStorage();
+            Guide.SimulateTrialMode = false;
+            try
+            {
+                Play(run => FullModeScript(run, storage));
+                Assert.True(File.Exists(ScoreFile(storage)));
+                // a new process starts with nothing recorded
+                GlobalVariablePool.SetValue("HighScoreData", new HighScoreData(10));
+                Play(run => NextStartScript(run, storage));
+            }
+            finally
+            {
+                Guide.SimulateTrialMode = true;
+                Directory.Delete(storage, true);
+            }
+        }
+
+        IEnumerable<object> FullModeScript(GameRun run, string storage)
+        {
+            yield return ToMainMenu(run, storage);
+            yield return Tap(run, Buttons.A);
+            yield return Tap(run, Buttons.DPadDown);
+            yield return Tap(run, Buttons.A);
+            yield return FinishLevel(run, "Wipeout");
+            yield return NextLevelThenBackToMenu(run);
+            Assert.False(File.Exists(ScoreFile(storage)));
+            yield return Exit(run);
+        }
+
+        IEnumerable<object> NextStartScript(GameRun run, string storage)
+        {
+            yield return ToMainMenu(run, storage);
+            yield return OpenHallOfFame(run, "Wipeout");
+            Assert.Equal(1, Scores.Level[Row("Player", "Wipeout")]);
+        }
+
+        /// <summary>
+        /// HighScores' rules (new player, same player same mode, same player other mode, top ten by level),
+        /// saved, reloaded through the storage replacement; a missing or unreadable file gives the default data.
+        /// </summary>
+        [Fact]
+        public void HighScoresRulesSaveAndReload()
+        {
+            object before = GlobalVariablePool.GetValue("HighScoreData");
+            string storage = FreshStorage();
+            Environment.SetEnvironmentVariable("ALIENHIDEOUT_STORAGE", storage);
+            StorageDevice device = StorageDevice.EndShowSelector(StorageDevice.BeginShowSelector(null, null));
+            try
+            {
+                new HighScores(10, device);
+                Assert.All(Scores.PlayerName, Assert.Null);
+
+                HighScores.SaveHighScore("Ann", 1, 20, "Adventure");
+                HighScores.SaveHighScore("Ann", 2, 30, "Adventure");
+                Assert.Equal(new[] { "Ann", null }, new[] { Scores.PlayerName[0], Scores.PlayerName[1] });
+                Assert.Equal(50, Scores.Score[0]);
+                Assert.Equal(2, Scores.Level[0]);
+
+                HighScores.SaveHighScore("Ann", 3, 5, "Wipeout");
+                Assert.Equal(new[] { "Wipeout", "Adventure" }, new[] { Scores.GameThemes[0], Scores.GameThemes[1] });
+                Assert.Equal(new[] { 3, 2 }, new[] { Scores.Level[0], Scores.Level[1] });
+
+                for (int level = 4; level <= 12; level++)
+                    HighScores.SaveHighScore("Bob" + level, level, level * 10, "Wipeout");
+                Assert.Equal("Bob12", Scores.PlayerName[0]);
+                Assert.Equal("Ann", Scores.PlayerName[9]);
+                Assert.Equal(3, Scores.Level[9]);
+                Assert.Equal(-1, Row("Ann", "Adventure"));
+
+                HighScoreData saved = Scores;
+                HighScores.SaveHighScores(device);
+                GlobalVariablePool.SetValue("HighScoreData", new HighScoreData(10));
+                new HighScores(10, device);
+                Assert.Equal(saved.PlayerName, Scores.PlayerName);
+                Assert.Equal(saved.Score, Scores.Score);
+                Assert.Equal(saved.Level, Scores.Level);
+                Assert.Equal(saved.GameThemes, Scores.GameThemes);
+
+                File.WriteAllText(ScoreFile(storage), "not a score list");
+                new HighScores(10, device);
+                Assert.Equal(10, Scores.Count);
+                Assert.All(Scores.PlayerName, Assert.Null);
+            }
+            finally
+            {
+                GlobalVariablePool.SetValue("HighScoreData", before ?? new HighScoreData(10));
+                Directory.Delete(storage, true);
+            }
+        }
+    }
+}
