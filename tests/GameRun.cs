@@ -30,12 +30,13 @@ namespace AlienHideout.Tests
         Exception failure;
 
         /// <summary>
-        /// A closing game lets SDL unload the GL libraries, while the GL entry points that MonoGame took for the first
-        /// game still point into them: libGLdispatch stays loaded so that the next games of this process start.
+        /// MonoGame takes the GL entry points once per process, and each game's end (SDL_Quit) unloads the GL
+        /// libraries: keeping them loaded keeps those entry points valid for the next game in this process.
         /// </summary>
         static GameRun()
         {
-            NativeLibrary.TryLoad("libGLdispatch.so.0", out _);
+            foreach (string library in new[] { "libGLdispatch.so.0", "libEGL.so.1", "libGL.so.1" })
+                NativeLibrary.TryLoad(library, out IntPtr handle);
         }
 
         GameRun(TemplateGame game) : base(game)
@@ -52,9 +53,6 @@ namespace AlienHideout.Tests
         {
             Environment.SetEnvironmentVariable("ALIENHIDEOUT_STORAGE", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "alienhideout-tests"));
             ResetStatics();
-            // MonoGame keeps the GL entry points of its first game; keep the GL libraries loaded so that they stay valid
-            foreach (string library in new[] { "libEGL.so.1", "libGL.so.1" })
-                NativeLibrary.TryLoad(library, out IntPtr handle);
             using (TemplateGame game = new TemplateGame())
             {
                 GameRun run = new GameRun(game);
