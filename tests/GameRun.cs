@@ -154,13 +154,18 @@ namespace AlienHideout.Tests
             return () => count-- <= 0;
         }
 
-        /// <summary>Presses and releases a controller button over two frames.</summary>
+        /// <summary>
+        /// Holds a button until the game's loop has seen it down, then lets go until it has seen it up
+        /// (a slow frame runs several updates between two polls of the controller).
+        /// </summary>
         public IEnumerable<object> Tap(Buttons button)
         {
             Pad.Press(button);
-            yield return Frames(3);
+            yield return () => GamePad.GetState(PlayerIndex.One).IsButtonDown(button);
+            yield return Frames(2);
             Pad.Release(button);
-            yield return Frames(3);
+            yield return () => GamePad.GetState(PlayerIndex.One).IsButtonUp(button);
+            yield return Frames(2);
         }
 
         #region Keyboard through SDL's event queue, as a real key press arrives
@@ -200,12 +205,15 @@ namespace AlienHideout.Tests
             SDL_PushEvent(ref e);
         }
 
+        /// <summary>Holds a key until the game has seen it down, then lets go until it has seen it up.</summary>
         public IEnumerable<object> Type(Keys key)
         {
             Key(key, true);
-            yield return Frames(3);
+            yield return () => Keyboard.GetState().IsKeyDown(key);
+            yield return Frames(2);
             Key(key, false);
-            yield return Frames(3);
+            yield return () => Keyboard.GetState().IsKeyUp(key);
+            yield return Frames(2);
         }
         #endregion
     }

@@ -39,41 +39,12 @@ namespace AlienHideout.Tests
             return -1;
         }
 
-        /// <summary>
-        /// Plays a script; then clears what the exit dialog leaves in the statics, as a new process would have it.
-        /// </summary>
-        static void Play(Func<GameRun, IEnumerable<object>> script)
-        {
-            try
-            {
-                GameRun.Play(script);
-            }
-            finally
-            {
-                LevelManager.confirmExit = false;
-                Engine.TriggerState = TriggerStates.Unset;
-            }
-        }
-
-        /// <summary>
-        /// Presses a pad button until the game's pad device has seen it, then releases it (a press and
-        /// release within one tick of catch-up updates would go unseen).
-        /// </summary>
-        static IEnumerable<object> Tap(GameRun run, Buttons button)
-        {
-            run.Pad.Press(button);
-            yield return () => Engine.GamePadDevice.IsButtonDown(button);
-            run.Pad.Release(button);
-            yield return () => !Engine.GamePadDevice.IsButtonDown(button);
-        }
-
         /// <summary>Start screen -> Start -> storage asked for (as at a new start, in that folder) -> main menu.</summary>
         static IEnumerable<object> ToMainMenu(GameRun run, string storage)
         {
             Environment.SetEnvironmentVariable("ALIENHIDEOUT_STORAGE", storage);
-            LevelManager.decisionState = DecisionState.none;
             yield return run.InState("StartScreen");
-            yield return Tap(run, Buttons.Start);
+            yield return run.Tap(Buttons.Start);
             yield return run.InState("Menu");
         }
 
@@ -100,18 +71,18 @@ namespace AlienHideout.Tests
         /// <summary>Level end screen -> A -> next level -> Start -> pause -> Back To Menu -> the start screen.</summary>
         static IEnumerable<object> NextLevelThenBackToMenu(GameRun run)
         {
-            yield return Tap(run, Buttons.A);
+            yield return run.Tap(Buttons.A);
             if (SceneEnv.gameTheme == GameTheme.Adventure)
             {
                 yield return run.InState("ObjectiveScreen");
-                yield return Tap(run, Buttons.A);
+                yield return run.Tap(Buttons.A);
             }
             yield return run.InState("Run");
-            yield return Tap(run, Buttons.Start);
+            yield return run.Tap(Buttons.Start);
             yield return () => Engine.IsPaused;
-            yield return Tap(run, Buttons.DPadDown);
-            yield return Tap(run, Buttons.DPadDown);
-            yield return Tap(run, Buttons.A);
+            yield return run.Tap(Buttons.DPadDown);
+            yield return run.Tap(Buttons.DPadDown);
+            yield return run.Tap(Buttons.A);
             yield return run.InState("StartScreen");
         }
 
@@ -120,8 +91,8 @@ namespace AlienHideout.Tests
         {
             MenuSystem menus = run.Field<LevelManager>("levelManager").MenuSystem;
             for (int i = 0; i < 3; i++)
-                yield return Tap(run, Buttons.DPadDown);
-            yield return Tap(run, Buttons.A);
+                yield return run.Tap(Buttons.DPadDown);
+            yield return run.Tap(Buttons.A);
             Assert.Same(menus.MenuScreens[13], menus.ActiveScreen);
             Assert.Same(menus.HighScoreScreen, menus.ActiveScreen);
             Assert.True(Row("Player", mode) >= 0);
@@ -134,7 +105,7 @@ namespace AlienHideout.Tests
         static IEnumerable<object> Exit(GameRun run)
         {
             while (!LevelManager.confirmExit)
-                yield return Tap(run, Buttons.B);
+                yield return run.Tap(Buttons.B);
             run.Pad.Press(Buttons.A);
             yield return () => Engine.TriggerState == TriggerStates.SelectButton;
             run.Pad.Release(Buttons.A);
@@ -147,7 +118,7 @@ namespace AlienHideout.Tests
             string storage = FreshStorage();
             try
             {
-                Play(run => TrialScript(run, storage));
+                GameRun.Play(run => TrialScript(run, storage));
                 Assert.False(File.Exists(ScoreFile(storage)));
             }
             finally
@@ -159,15 +130,15 @@ namespace AlienHideout.Tests
         IEnumerable<object> TrialScript(GameRun run, string storage)
         {
             yield return ToMainMenu(run, storage);
-            yield return Tap(run, Buttons.A);
-            yield return Tap(run, Buttons.A);
+            yield return run.Tap(Buttons.A);
+            yield return run.Tap(Buttons.A);
             yield return run.InState("IntroScreen");
-            yield return Tap(run, Buttons.A);
+            yield return run.Tap(Buttons.A);
             yield return run.InState("ObjectiveScreen");
-            yield return Tap(run, Buttons.A);
+            yield return run.Tap(Buttons.A);
             yield return FinishLevel(run, "Adventure");
             yield return NextLevelThenBackToMenu(run);
-            yield return Tap(run, Buttons.Start);
+            yield return run.Tap(Buttons.Start);
             yield return run.InState("Menu");
             yield return OpenHallOfFame(run, "Adventure");
             yield return Exit(run);
@@ -184,11 +155,9 @@ namespace AlienHideout.Tests
             Guide.SimulateTrialMode = false;
             try
             {
-                Play(run => FullModeScript(run, storage));
+                GameRun.Play(run => FullModeScript(run, storage));
                 Assert.True(File.Exists(ScoreFile(storage)));
-                // a new process starts with nothing recorded
-                GlobalVariablePool.SetValue("HighScoreData", new HighScoreData(10));
-                Play(run => NextStartScript(run, storage));
+                GameRun.Play(run => NextStartScript(run, storage));
             }
             finally
             {
@@ -200,9 +169,9 @@ namespace AlienHideout.Tests
         IEnumerable<object> FullModeScript(GameRun run, string storage)
         {
             yield return ToMainMenu(run, storage);
-            yield return Tap(run, Buttons.A);
-            yield return Tap(run, Buttons.DPadDown);
-            yield return Tap(run, Buttons.A);
+            yield return run.Tap(Buttons.A);
+            yield return run.Tap(Buttons.DPadDown);
+            yield return run.Tap(Buttons.A);
             yield return FinishLevel(run, "Wipeout");
             yield return NextLevelThenBackToMenu(run);
             Assert.False(File.Exists(ScoreFile(storage)));

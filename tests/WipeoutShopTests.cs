@@ -16,73 +16,29 @@ namespace AlienHideout.Tests
     public class WipeoutShopTests
     {
         #region Steps
-        /// <summary>
-        /// Plays a script in full mode. LoadAssets fills static lists once a game, as the program's only game does:
-        /// they are emptied before and after, so that this game starts with its own weapons, UFOs and machines.
-        /// </summary>
+        /// <summary>Plays a script in full mode (the test's own switch of the Guide stand-in).</summary>
         static void PlayFullGame(Func<GameRun, IEnumerable<object>> script)
         {
             Guide.SimulateTrialMode = false;
             try
             {
-                ClearStatics();
                 GameRun.Play(script);
             }
             finally
             {
-                ClearStatics();
                 Guide.SimulateTrialMode = true;
             }
-        }
-
-        static void ClearStatics()
-        {
-            Player.lstMachineItem.Clear();
-            Player.lstWeapon.Clear();
-            Player.lstAvailableWeapons.Clear();
-            Player.lstgrenade.Clear();
-            SceneEnv.lstufo.Clear();
-            SceneEnv.lstAliens.Clear();
-            SceneEnv.lstCropMachines.Clear();
-            SceneEnv.bonesWorldSpace.Clear();
-            Player.selectedGunItem = 0;
-            Player.selectedWeapon = 0;
-            Player.MoneyLeft = 0;
-        }
-
-        /// <summary>
-        /// Holds a button until the game's loop has seen it down, then lets go until it has seen it up
-        /// (a slow frame runs several updates between two polls of the controller).
-        /// </summary>
-        static IEnumerable<object> Tap(GameRun run, Buttons button)
-        {
-            run.Pad.Press(button);
-            yield return () => GamePad.GetState(PlayerIndex.One).IsButtonDown(button);
-            yield return run.Frames(2);
-            run.Pad.Release(button);
-            yield return () => GamePad.GetState(PlayerIndex.One).IsButtonUp(button);
-            yield return run.Frames(2);
-        }
-
-        static IEnumerable<object> Type(GameRun run, Keys key)
-        {
-            run.Key(key, true);
-            yield return () => Keyboard.GetState().IsKeyDown(key);
-            yield return run.Frames(2);
-            run.Key(key, false);
-            yield return () => Keyboard.GetState().IsKeyUp(key);
-            yield return run.Frames(2);
         }
 
         /// <summary>Start screen -> main menu -> Play Game -> Wipeout, up to play; records the states passed.</summary>
         static IEnumerable<object> StartWipeout(GameRun run, List<string> states)
         {
             yield return run.InState("StartScreen");
-            yield return Tap(run, Buttons.Start);
+            yield return run.Tap(Buttons.Start);
             yield return run.InState("Menu");
-            yield return Tap(run, Buttons.A);
-            yield return Tap(run, Buttons.DPadDown);
-            yield return Tap(run, Buttons.A);
+            yield return run.Tap(Buttons.A);
+            yield return run.Tap(Buttons.DPadDown);
+            yield return run.Tap(Buttons.A);
             yield return () => { states.Add(run.State); return run.State == "Run"; };
         }
 
@@ -99,12 +55,12 @@ namespace AlienHideout.Tests
         static IEnumerable<object> BuyUGIAndAmmunition(GameRun run)
         {
             Player.MoneyLeft = 5070;
-            yield return Tap(run, Buttons.X);
+            yield return run.Tap(Buttons.X);
             yield return run.InState("Shoppingscreen");
-            yield return Tap(run, Buttons.DPadRight);
-            yield return Tap(run, Buttons.A);
-            yield return Tap(run, Buttons.A);
-            yield return Tap(run, Buttons.X);
+            yield return run.Tap(Buttons.DPadRight);
+            yield return run.Tap(Buttons.A);
+            yield return run.Tap(Buttons.A);
+            yield return run.Tap(Buttons.X);
             yield return run.InState("LevelEndScreen");
         }
 
@@ -136,20 +92,20 @@ namespace AlienHideout.Tests
                 Assert.Equal(SceneEnv.levelCCMSMaxForWO[level], SceneEnv.lstCropMachines.FindAll(ccm => ccm.IsAlive).Count);
                 yield return FinishLevel(run);
                 Assert.Equal("Ready for more?", run.Field<string>("levelEndScreenText"));
-                yield return Tap(run, Buttons.A);
+                yield return run.Tap(Buttons.A);
                 yield return run.InState("Run");
             }
             SceneEnv.currentLevel = 20;
             yield return FinishLevel(run);
             Assert.Equal("Congratulations!!!", run.Field<string>("levelEndScreenText"));
             yield return BuyUGIAndAmmunition(run);
-            yield return Tap(run, Buttons.A);
+            yield return run.Tap(Buttons.A);
             yield return run.InState("StartScreen");
             LevelManager levelManager = run.Field<LevelManager>("levelManager");
             Assert.Same(levelManager.MenuSystem.MenuScreens[10], levelManager.MenuSystem.ActiveScreen);
             Assert.Equal(0, SceneEnv.currentLevel);
             AssertNothingBought();
-            yield return Tap(run, Buttons.A);
+            yield return run.Tap(Buttons.A);
             yield return run.InState("Menu");
             Assert.Same(levelManager.MenuSystem.MenuScreens[0], levelManager.MenuSystem.ActiveScreen);
         }
@@ -166,20 +122,20 @@ namespace AlienHideout.Tests
             yield return StartWipeout(run, new List<string>());
             yield return FinishLevel(run);
             Player.MoneyLeft = 5070;
-            yield return Tap(run, Buttons.X);
+            yield return run.Tap(Buttons.X);
             yield return run.InState("Shoppingscreen");
-            yield return Tap(run, Buttons.DPadRight);
+            yield return run.Tap(Buttons.DPadRight);
             Gun ugi = Player.lstMachineItem[1];
             Assert.True(ugi.isSelected && !Player.lstMachineItem[0].isSelected);
             Assert.Equal(1, Player.selectedGunItem);
-            yield return Tap(run, Buttons.A);
+            yield return run.Tap(Buttons.A);
             Assert.True(ugi.IsBought);
             Assert.Equal(70, Player.MoneyLeft);
             Assert.Contains(ugi, Player.lstAvailableWeapons);
-            yield return Tap(run, Buttons.A);
+            yield return run.Tap(Buttons.A);
             Assert.Equal(30, ugi.totalbullets);
             Assert.Equal(20, Player.MoneyLeft);
-            yield return Tap(run, Buttons.X);
+            yield return run.Tap(Buttons.X);
             yield return run.InState("LevelEndScreen");
         }
 
@@ -195,22 +151,22 @@ namespace AlienHideout.Tests
             yield return StartWipeout(run, new List<string>());
             yield return FinishLevel(run);
             yield return BuyUGIAndAmmunition(run);
-            yield return Tap(run, Buttons.A);
+            yield return run.Tap(Buttons.A);
             yield return run.InState("Run");
             Player player = run.Field<Player>("player");
             Assert.Equal("Pistol", player.currentGun.Name);
-            yield return Tap(run, Buttons.DPadRight);
+            yield return run.Tap(Buttons.DPadRight);
             Assert.Same(Player.lstMachineItem[1], player.currentGun);
             Assert.Equal(30, player.currentGun.totalbullets);
-            yield return Tap(run, Buttons.RightTrigger);
+            yield return run.Tap(Buttons.RightTrigger);
             yield return () => player.currentGun.totalbullets == 29;
-            yield return Tap(run, Buttons.DPadRight);
+            yield return run.Tap(Buttons.DPadRight);
             Assert.Equal("Pistol", player.currentGun.Name);
-            yield return Tap(run, Buttons.Start);
+            yield return run.Tap(Buttons.Start);
             yield return () => Engine.IsPaused;
-            yield return Tap(run, Buttons.DPadDown);
-            yield return Tap(run, Buttons.DPadDown);
-            yield return Tap(run, Buttons.A);
+            yield return run.Tap(Buttons.DPadDown);
+            yield return run.Tap(Buttons.DPadDown);
+            yield return run.Tap(Buttons.A);
             yield return run.InState("StartScreen");
             AssertNothingBought();
         }
@@ -229,37 +185,37 @@ namespace AlienHideout.Tests
         {
             yield return StartWipeout(run, new List<string>());
             yield return FinishLevel(run);
-            yield return Type(run, Keys.Y);
+            yield return run.Type(Keys.Y);
             yield return run.InState("Shoppingscreen");
-            yield return Type(run, Keys.L);
+            yield return run.Type(Keys.L);
             Assert.Equal(4, Player.selectedGunItem);
-            yield return Type(run, Keys.R);
+            yield return run.Type(Keys.R);
             Assert.Equal(0, Player.selectedGunItem);
-            yield return Tap(run, Buttons.DPadLeft);
+            yield return run.Tap(Buttons.DPadLeft);
             Assert.Equal(4, Player.selectedGunItem);
             run.Pad.SetLeftStick(Vector2.UnitX);
             yield return () => Player.selectedGunItem == 0;
             run.Pad.SetLeftStick(Vector2.Zero);
             Player.MoneyLeft = 100;
-            yield return Type(run, Keys.A);
+            yield return run.Type(Keys.A);
             Assert.Equal(100, Player.MoneyLeft);
             Assert.Equal(0, Player.lstMachineItem[0].totalbullets);
-            yield return Type(run, Keys.R);
+            yield return run.Type(Keys.R);
             Player.MoneyLeft = 4999;
             Engine.GameSound.SoundName = null;
-            yield return Type(run, Keys.A);
+            yield return run.Type(Keys.A);
             Assert.Equal("beep_sound_1", Engine.GameSound.SoundName);
             Assert.False(Player.lstMachineItem[1].IsBought);
             Assert.Equal(4999, Player.MoneyLeft);
             Player.MoneyLeft = 5049;
-            yield return Type(run, Keys.A);
+            yield return run.Type(Keys.A);
             Assert.Equal(49, Player.MoneyLeft);
             Engine.GameSound.SoundName = null;
-            yield return Type(run, Keys.A);
+            yield return run.Type(Keys.A);
             Assert.Equal("beep_sound_1", Engine.GameSound.SoundName);
             Assert.Equal(0, Player.lstMachineItem[1].totalbullets);
             Assert.Equal(49, Player.MoneyLeft);
-            yield return Type(run, Keys.X);
+            yield return run.Type(Keys.X);
             yield return run.InState("LevelEndScreen");
         }
     }
