@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using AlienHideout;
@@ -41,6 +42,10 @@ namespace AlienHideout.Tests
         public static void Play(Func<GameRun, IEnumerable<object>> script)
         {
             Environment.SetEnvironmentVariable("ALIENHIDEOUT_STORAGE", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "alienhideout-tests"));
+            ResetStatics();
+            // MonoGame keeps the GL entry points of its first game; keep the GL libraries loaded so that they stay valid
+            foreach (string library in new[] { "libEGL.so.1", "libGL.so.1" })
+                NativeLibrary.TryLoad(library, out IntPtr handle);
             using (TemplateGame game = new TemplateGame())
             {
                 GameRun run = new GameRun(game);
@@ -50,6 +55,35 @@ namespace AlienHideout.Tests
                 if (run.failure != null)
                     throw new Exception("game script failed", run.failure);
                 Assert.Empty(run.steps);
+            }
+        }
+
+        static Dictionary<FieldInfo, object> firstStatics;
+
+        /// <summary>
+        /// The game and YEngine keep much in statics (lists that LoadAssets adds to, Engine.IsPaused, ...):
+        /// before each game, give them back the values they had before the first one, with their lists emptied.
+        /// </summary>
+        static void ResetStatics()
+        {
+            if (firstStatics == null)
+            {
+                firstStatics = new Dictionary<FieldInfo, object>();
+                foreach (Type type in typeof(TemplateGame).Assembly.GetTypes().Concat(typeof(YEngine.Engine).Assembly.GetTypes()))
+                {
+                    foreach (FieldInfo field in type.IsGenericTypeDefinition ? new FieldInfo[0] : type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                    {
+                        if (!field.IsLiteral)
+                            firstStatics[field] = field.GetValue(null) is Array array ? array.Clone() : field.GetValue(null);
+                    }
+                }
+            }
+            foreach (KeyValuePair<FieldInfo, object> pair in firstStatics)
+            {
+                if (pair.Value is System.Collections.IDictionary || (pair.Value is System.Collections.IList && !(pair.Value is Array)))
+                    pair.Value.GetType().GetMethod("Clear").Invoke(pair.Value, null);
+                if (!pair.Key.IsInitOnly)
+                    pair.Key.SetValue(null, pair.Value is Array array ? array.Clone() : pair.Value);
             }
         }
 
