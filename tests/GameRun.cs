@@ -87,6 +87,16 @@ namespace AlienHideout.Tests
             }
         }
 
+        /// <summary>
+        /// Stops the song while the game's sound still runs: a song left playing may end during the shutdown and
+        /// crash the process from MonoGame's streaming thread ("No instance running").
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            Microsoft.Xna.Framework.Media.MediaPlayer.Stop();
+            base.Dispose(disposing);
+        }
+
         public override void Update(GameTime gameTime)
         {
             try
