@@ -94,6 +94,16 @@ namespace AlienHideout.Tests
             }
         }
 
+        /// <summary>
+        /// Stops the song while the game's sound still runs: a song left playing may end during the shutdown and
+        /// crash the process from MonoGame's streaming thread ("No instance running").
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            Microsoft.Xna.Framework.Media.MediaPlayer.Stop();
+            base.Dispose(disposing);
+        }
+
         public override void Update(GameTime gameTime)
         {
             try
@@ -205,12 +215,12 @@ namespace AlienHideout.Tests
             SDL_PushEvent(ref e);
         }
 
-        /// <summary>Holds a key until the game has seen it down, then lets go until it has seen it up.</summary>
-        public IEnumerable<object> Type(Keys key)
+        /// <summary>Holds a key until the game has seen it down (and some frames more), then lets go until it has seen it up.</summary>
+        public IEnumerable<object> Type(Keys key, int frames = 2)
         {
             Key(key, true);
             yield return () => Keyboard.GetState().IsKeyDown(key);
-            yield return Frames(2);
+            yield return Frames(frames);
             Key(key, false);
             yield return () => Keyboard.GetState().IsKeyUp(key);
             yield return Frames(2);
