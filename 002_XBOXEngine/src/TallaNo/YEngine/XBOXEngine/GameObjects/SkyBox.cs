@@ -55,7 +55,7 @@ namespace YEngine
         }
 
         /// <summary>
-        /// Draws the sky centred on Engine.camera, without writing depth or culling.
+        /// Draws the (opaque) sky centred on Engine.camera, without writing depth or culling.
         /// </summary>
         public void Draw()
         {
@@ -63,6 +63,7 @@ namespace YEngine
             Camera camera = Engine.camera;
             Matrix world = Matrix.CreateScale(size) * Matrix.CreateTranslation(camera.Position + position);
 
+            device.BlendState = BlendState.Opaque;
             device.DepthStencilState = DepthStencilState.DepthRead;
             device.RasterizerState = RasterizerState.CullNone;
 
