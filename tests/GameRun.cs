@@ -28,6 +28,16 @@ namespace AlienHideout.Tests
         public TimeSpan Timeout = TimeSpan.FromSeconds(20);
         Exception failure;
 
+        /// <summary>
+        /// Keeps the GL libraries loaded for the whole test process: between two games SDL unloads and reloads
+        /// them, and MonoGame's GL entry points, kept from the first game, would point at the old copies.
+        /// </summary>
+        static GameRun()
+        {
+            NativeLibrary.TryLoad("libGL.so.1", out _);
+            NativeLibrary.TryLoad("libEGL.so.1", out _);
+        }
+
         GameRun(TemplateGame game) : base(game)
         {
             TheGame = game;
