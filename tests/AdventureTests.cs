@@ -12,20 +12,6 @@ namespace AlienHideout.Tests
 {
     public class AdventureTests
     {
-        /// <summary>Plays a script, in full mode where asked (the test's own switch of the Guide stand-in).</summary>
-        static void Play(Func<GameRun, IEnumerable<object>> script, bool fullGame = false)
-        {
-            Guide.SimulateTrialMode = !fullGame;
-            try
-            {
-                GameRun.Play(script);
-            }
-            finally
-            {
-                Guide.SimulateTrialMode = true;
-            }
-        }
-
         /// <summary>Start screen -> main menu -> Play Game -> Adventure: the intro text.</summary>
         static IEnumerable<object> ToIntro(GameRun run)
         {
@@ -53,7 +39,7 @@ namespace AlienHideout.Tests
         [Fact]
         public void IntroMapObjectivesAndTransitionLeadToPlay()
         {
-            Play(IntroMapScript);
+            GameRun.Play(IntroMapScript);
         }
 
         IEnumerable<object> IntroMapScript(GameRun run)
@@ -79,7 +65,7 @@ namespace AlienHideout.Tests
         [Fact]
         public void PlayerMovesTurnsZoomsSwitchesFiresAndThrows()
         {
-            Play(ControlsScript);
+            GameRun.Play(ControlsScript);
         }
 
         IEnumerable<object> ControlsScript(GameRun run)
@@ -134,7 +120,7 @@ namespace AlienHideout.Tests
         [Fact]
         public void EnemiesActAndBulletsGrenadesAndBoxesWork()
         {
-            Play(EnemiesScript, true);
+            GameRun.Play(EnemiesScript, true);
         }
 
         IEnumerable<object> EnemiesScript(GameRun run)
@@ -204,7 +190,7 @@ namespace AlienHideout.Tests
         [Fact]
         public void ObjectivesShowDuringPlay()
         {
-            Play(ObjectivesScript);
+            GameRun.Play(ObjectivesScript);
         }
 
         IEnumerable<object> ObjectivesScript(GameRun run)
@@ -274,7 +260,7 @@ namespace AlienHideout.Tests
         [Fact]
         public void LevelEndLeadsToNextLevelAndDeathToTryAgain()
         {
-            Play(LevelEndScript);
+            GameRun.Play(LevelEndScript);
         }
 
         IEnumerable<object> LevelEndScript(GameRun run)
@@ -308,7 +294,7 @@ namespace AlienHideout.Tests
         [Fact]
         public void TrialEndsBeforeLevelThree()
         {
-            Play(TrialScript);
+            GameRun.Play(TrialScript);
         }
 
         IEnumerable<object> TrialScript(GameRun run)
@@ -329,7 +315,7 @@ namespace AlienHideout.Tests
         [Fact]
         public void FullGameGoesToTwelveThenCongratulations()
         {
-            Play(FullGameScript, true);
+            GameRun.Play(FullGameScript, true);
         }
 
         IEnumerable<object> FullGameScript(GameRun run)

@@ -47,21 +47,30 @@ namespace AlienHideout.Tests
         }
 
         /// <summary>
-        /// Starts a new game, plays the script and closes the game; rethrows what failed.
+        /// Starts a new game, plays the script and closes the game; rethrows what failed. A full game is the
+        /// test's own switch of the Guide stand-in out of trial mode, switched back after.
         /// </summary>
-        public static void Play(Func<GameRun, IEnumerable<object>> script)
+        public static void Play(Func<GameRun, IEnumerable<object>> script, bool fullGame = false)
         {
             Environment.SetEnvironmentVariable("ALIENHIDEOUT_STORAGE", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "alienhideout-tests"));
             ResetStatics();
-            using (TemplateGame game = new TemplateGame())
+            Microsoft.Xna.Framework.GamerServices.Guide.SimulateTrialMode = !fullGame;
+            try
             {
-                GameRun run = new GameRun(game);
-                run.steps.Push(script(run).GetEnumerator());
-                game.Components.Add(run);
-                game.Run();
-                if (run.failure != null)
-                    throw new Exception("game script failed", run.failure);
-                Assert.Empty(run.steps);
+                using (TemplateGame game = new TemplateGame())
+                {
+                    GameRun run = new GameRun(game);
+                    run.steps.Push(script(run).GetEnumerator());
+                    game.Components.Add(run);
+                    game.Run();
+                    if (run.failure != null)
+                        throw new Exception("game script failed", run.failure);
+                    Assert.Empty(run.steps);
+                }
+            }
+            finally
+            {
+                Microsoft.Xna.Framework.GamerServices.Guide.SimulateTrialMode = true;
             }
         }
 

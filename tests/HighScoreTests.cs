@@ -152,16 +152,14 @@ namespace AlienHideout.Tests
         public void FullModeScoresAreWrittenOnExitAndListedAtTheNextStart()
         {
             string storage = FreshStorage();
-            Guide.SimulateTrialMode = false;
             try
             {
-                GameRun.Play(run => FullModeScript(run, storage));
+                GameRun.Play(run => FullModeScript(run, storage), true);
                 Assert.True(File.Exists(ScoreFile(storage)));
-                GameRun.Play(run => NextStartScript(run, storage));
+                GameRun.Play(run => NextStartScript(run, storage), true);
             }
             finally
             {
-                Guide.SimulateTrialMode = true;
                 Directory.Delete(storage, true);
             }
         }

@@ -16,20 +16,6 @@ namespace AlienHideout.Tests
     public class WipeoutShopTests
     {
         #region Steps
-        /// <summary>Plays a script in full mode (the test's own switch of the Guide stand-in).</summary>
-        static void PlayFullGame(Func<GameRun, IEnumerable<object>> script)
-        {
-            Guide.SimulateTrialMode = false;
-            try
-            {
-                GameRun.Play(script);
-            }
-            finally
-            {
-                Guide.SimulateTrialMode = true;
-            }
-        }
-
         /// <summary>Start screen -> main menu -> Play Game -> Wipeout, up to play; records the states passed.</summary>
         static IEnumerable<object> StartWipeout(GameRun run, List<string> states)
         {
@@ -76,7 +62,7 @@ namespace AlienHideout.Tests
         [Fact]
         public void WipeoutGoesFromLevelToLevelAndEndsAfterTwenty()
         {
-            PlayFullGame(WipeoutScript);
+            GameRun.Play(WipeoutScript, true);
         }
 
         IEnumerable<object> WipeoutScript(GameRun run)
@@ -114,7 +100,7 @@ namespace AlienHideout.Tests
         [Fact]
         public void ShopSellsTheGunThenItsAmmunition()
         {
-            PlayFullGame(ShopScript);
+            GameRun.Play(ShopScript, true);
         }
 
         IEnumerable<object> ShopScript(GameRun run)
@@ -143,7 +129,7 @@ namespace AlienHideout.Tests
         [Fact]
         public void BoughtGunServesInTheNextLevelUntilBackToMenu()
         {
-            PlayFullGame(NextLevelScript);
+            GameRun.Play(NextLevelScript, true);
         }
 
         IEnumerable<object> NextLevelScript(GameRun run)
@@ -178,7 +164,7 @@ namespace AlienHideout.Tests
         [Fact]
         public void ShopWrapsAroundAndSellsNothingOnShortMoney()
         {
-            PlayFullGame(ShopRulesScript);
+            GameRun.Play(ShopRulesScript, true);
         }
 
         IEnumerable<object> ShopRulesScript(GameRun run)
