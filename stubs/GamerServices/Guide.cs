@@ -1,5 +1,6 @@
 // Stand-in for XNA 4.0's Microsoft.Xna.Framework.GamerServices (Xbox LIVE services): nobody is signed in,
-// the game runs as a trial unless a test sets Guide.SimulateTrialMode = false, message boxes answer at once.
+// the game runs as a trial unless a test sets Guide.SimulateTrialMode = false, message boxes are written to the
+// console and answer at once.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -62,11 +63,13 @@ namespace Microsoft.Xna.Framework.GamerServices
         public static bool IsVisible { get { return false; } }
 
         /// <summary>
-        /// Shows a message box: it answers at once with the first button (index 0) and calls the callback.
+        /// Shows a message box: writes its title, text and buttons to the console in one line, then answers at once
+        /// with the first button (index 0) and calls the callback.
         /// </summary>
         public static IAsyncResult BeginShowMessageBox(PlayerIndex player, string title, string text,
             IEnumerable<string> buttons, int focusButton, MessageBoxIcon icon, AsyncCallback callback, object state)
         {
+            Console.WriteLine("{0}: {1} [{2}]", title, text, string.Join("] [", buttons));
             return CompletedAsyncResult.Complete(0, callback, state);
         }
 
@@ -124,11 +127,6 @@ namespace Microsoft.Xna.Framework.GamerServices
     /// </summary>
     public class SignedInEventArgs : EventArgs
     {
-        public SignedInEventArgs(SignedInGamer gamer)
-        {
-            Gamer = gamer;
-        }
-
         public SignedInGamer Gamer { get; private set; }
     }
 

@@ -1,6 +1,5 @@
 // Stand-in for SunBurn (Synapse Gaming's lighting renderer), namespace SynapseGaming.LightingSystem.Core:
-// the scene interface and its managers keep what is submitted to them; nothing is rendered.
-using System.Collections.Generic;
+// the scene interface and its managers take what is submitted to them and keep nothing; nothing is rendered.
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using SynapseGaming.LightingSystem.Rendering;
@@ -94,32 +93,16 @@ namespace SynapseGaming.LightingSystem.Core
     }
 
     /// <summary>
-    /// The default managers: each keeps what it is given in a list.
+    /// The default managers: they take what they are given and keep nothing.
     /// </summary>
     public class SceneManagers : IObjectManager, IAvatarManager, ILightManager, IRenderManager, IResourceManager
     {
-        public List<SceneObject> Objects = new List<SceneObject>();
-        public List<Avatar> Avatars = new List<Avatar>();
-        public List<Scene> Lights = new List<Scene>();
-        public List<object> Resources = new List<object>();
-
-        public void Submit(SceneObject obj) { Objects.Add(obj); }
-        public void Submit(Avatar avatar) { Avatars.Add(avatar); }
-        public void Remove(Avatar avatar) { Avatars.Remove(avatar); }
-        public void Submit(Scene scene) { Lights.Add(scene); }
+        public void Submit(SceneObject obj) { }
+        public void Submit(Avatar avatar) { }
+        public void Remove(Avatar avatar) { }
+        public void Submit(Scene scene) { }
         public void Render() { }
-        public void AssignOwnership(object resource) { Resources.Add(resource); }
-
-        /// <summary>
-        /// Forgets everything.
-        /// </summary>
-        public void Clear()
-        {
-            Objects.Clear();
-            Avatars.Clear();
-            Lights.Clear();
-            Resources.Clear();
-        }
+        public void AssignOwnership(object resource) { }
     }
 
     #endregion
@@ -131,8 +114,6 @@ namespace SynapseGaming.LightingSystem.Core
     {
         SceneManagers managers = new SceneManagers();
 
-        /// <summary>Managers added besides the default ones (e.g. collision).</summary>
-        public List<object> Managers = new List<object>();
         public bool ShowStatistics;
 
         public SceneInterface(GraphicsDeviceManager graphics) { }
@@ -144,16 +125,12 @@ namespace SynapseGaming.LightingSystem.Core
         public IResourceManager ResourceManager { get { return managers; } }
 
         public void CreateDefaultManagers(bool editor) { }
-        public void AddManager(object manager) { Managers.Add(manager); }
+        public void AddManager(object manager) { }
         public void Update(GameTime gameTime) { }
         public void BeginFrameRendering(SceneState state) { }
         public void EndFrameRendering() { }
 
-        public void Unload()
-        {
-            managers.Clear();
-            Managers.Clear();
-        }
+        public void Unload() { }
     }
 
     /// <summary>

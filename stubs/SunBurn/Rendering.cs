@@ -14,16 +14,11 @@ namespace SynapseGaming.LightingSystem.Rendering
     /// </summary>
     public class SceneObject
     {
-        /// <summary>The model given to the constructor.</summary>
-        public Model Model { get; private set; }
         public Matrix World = Matrix.Identity;
         public ObjectVisibility Visibility = ObjectVisibility.RenderedAndCastShadow;
         public UpdateType UpdateType;
 
-        public SceneObject(Model model)
-        {
-            Model = model;
-        }
+        public SceneObject(Model model) { }
     }
 
     /// <summary>
