@@ -61,7 +61,7 @@ namespace AlienHideout.Tests
             Assert.NotEqual(ObjectVisibility.None, SceneEnv.minBase.sceneObject.Visibility);
         }
 
-        /// <summary>Job 8 and 7: stick moves and turns, Up pitches, X zooms, DPad switches guns, trigger fires, U throws.</summary>
+        /// <summary>Job 8 and 7: stick moves and turns, Up pitches, X zooms, DPad switches guns, trigger fires (the bullet model), U throws one grenade a press.</summary>
         [Fact]
         public void PlayerMovesTurnsZoomsSwitchesFiresAndThrows()
         {
@@ -102,6 +102,7 @@ namespace AlienHideout.Tests
 
             yield return run.Tap(Buttons.RightTrigger);
             Assert.Contains(player.pistol.lstbullet, b => b.isActive);
+            Assert.Same(player.pistol.lstbullet[0].body.Model, player.laserGun.lstbullet[0].body.Model);
 
             // no grenade before the box; the grenade box where the player stands
             yield return run.Type(Keys.U);
@@ -114,6 +115,10 @@ namespace AlienHideout.Tests
             Assert.Equal(4, SceneEnv.NoGrenadesLeft);
             Assert.Contains(Player.lstgrenade, g => g.state == BulletModelState.Moving);
             yield return () => !Player.lstgrenade.Exists(g => g.state == BulletModelState.Moving);
+
+            // U held for several frames throws one grenade
+            yield return run.Type(Keys.U, 10);
+            Assert.Equal(3, SceneEnv.NoGrenadesLeft);
         }
 
         /// <summary>Job 7: aliens, UFOs and crop machines act; bullets and grenades kill them; boxes, scanner.</summary>

@@ -5,6 +5,7 @@ using GameTemplateUpdated;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
+using SynapseGaming.LightingSystem.Core;
 using Xunit;
 using YEngine;
 
@@ -58,7 +59,10 @@ namespace AlienHideout.Tests
         }
         #endregion
 
-        /// <summary>Job 6: Wipeout starts through the transition, goes from level to level, and after level 20 back to the menu.</summary>
+        /// <summary>
+        /// Job 6: Wipeout starts through the transition, goes from level to level with its UFOs and crop machines
+        /// (no more than the level allows), and after level 20 back to the menu.
+        /// </summary>
         [Fact]
         public void WipeoutGoesFromLevelToLevelAndEndsAfterTwenty()
         {
@@ -81,6 +85,21 @@ namespace AlienHideout.Tests
                 yield return run.Tap(Buttons.A);
                 yield return run.InState("Run");
             }
+
+            // level 3 allows five crop machines: two leaving at once bring back one
+            SceneEnv.lstCropMachines.GetRange(0, 2).ForEach(ccm => { ccm.body.AnimationSceneObject.Visibility = ObjectVisibility.None; ccm.IsAlive = false; });
+            yield return run.Frames(3);
+            Assert.Equal(SceneEnv.levelCCMSMaxForWO[3], SceneEnv.totalCCMSGenerated);
+            Assert.Equal(3, SceneEnv.lstCropMachines.FindAll(ccm => ccm.IsAlive).Count);
+
+            // levels 13 to 20 have their UFOs and crop machines too
+            SceneEnv.currentLevel = 12;
+            yield return FinishLevel(run);
+            yield return run.Tap(Buttons.A);
+            yield return run.InState("Run");
+            Assert.Equal(13, SceneEnv.currentLevel);
+            Assert.Equal(3, SceneEnv.lstufo.FindAll(ufo => ufo.IsBorn).Count);
+            Assert.Equal(4, SceneEnv.lstCropMachines.FindAll(ccm => ccm.IsAlive).Count);
             SceneEnv.currentLevel = 20;
             yield return FinishLevel(run);
             Assert.Equal("Congratulations!!!", run.Field<string>("levelEndScreenText"));

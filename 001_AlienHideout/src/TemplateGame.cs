@@ -112,10 +112,10 @@ namespace AlienHideout
                                         loadingContentThread.SetProcessorAffinity(new int[] { 5 });
                                         this.Exiting += delegate(object s, EventArgs a)
                                         {
-
-                                            if (loadingContentThread != null)
+                                            Thread thread = loadingContentThread;
+                                            if (thread != null)
                                             {
-                                                loadingContentThread.Abort();
+                                                thread.Abort();
                                             }
 
                                         };
@@ -563,6 +563,11 @@ namespace AlienHideout
                                            
                                             break;
                                         default:
+                                            if (SceneEnv.gameTheme == GameTheme.Wipeout)
+                                            {
+                                                CreateUFOsForWipeOut();
+                                                CreateCCMsForWipeOut();
+                                            }
                                             break;
                                     }
 

@@ -371,7 +371,7 @@ namespace AlienHideout
                 for (int i = 0; i < 40; i++)
                 {
                     Bullet bullets = new Bullet();
-                    bullets.body = new GameObject(ref laserGun, Vector3.Zero, BoundingBoxTypes.Sphere);
+                    bullets.body = new GameObject(ref bullet, Vector3.Zero, BoundingBoxTypes.Sphere);
                     bullets.body.SetBoundaryPoints(minPos, maxPos);
                     bullets.body.IsDisposable = false;
                     bullets.World = Matrix.CreateRotationY(bullets.body.EulerRotation.Y) * Matrix.CreateRotationX(bullets.body.EulerRotation.X) * Matrix.CreateRotationZ(bullets.body.EulerRotation.Z) * Matrix.CreateScale(bullets.body.Scale) * Matrix.CreateTranslation(bullets.body.Position);

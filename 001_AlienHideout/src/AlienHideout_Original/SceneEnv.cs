@@ -271,7 +271,7 @@ namespace GameTemplateUpdated
         /// </summary>
         public static void Game2_VibrationChanged(object sender, EventArgs e)
         {
-            if (leftVibration != 0 && rightVibration != 0)
+            if (leftVibration != 0 || rightVibration != 0)
                 Engine.GamePadDevice.SetVibration(leftVibration, rightVibration);
             else
                 Engine.GamePadDevice.SetVibration(0, 0);
@@ -597,6 +597,7 @@ namespace GameTemplateUpdated
                     lstCropMachines[i].IsBurned = false;
                     lstCropMachines[i].UpDateWorld();
                     totalCCMSGenerated++;
+                    break;
                 }
             }
         }

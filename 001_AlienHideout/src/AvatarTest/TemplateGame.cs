@@ -36,6 +36,7 @@ namespace AlienHideout
                 // Still let the Update() and Draw() happen (at a slower rate)
                 // while the window is inactive, for convenience in some cases.
                 base.Draw(gameTime);
+                return;
             }
 
                 // Only render the 3D scene while the main game window is active.

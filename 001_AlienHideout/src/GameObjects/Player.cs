@@ -447,13 +447,13 @@ namespace GameTemplateUpdated
                     }
                     pistol.lstbullet[i].UpdateWorld();
 
-                    if (ChkcollwithUFO(pistol.lstbullet[i].body.BoundingBox))
+                    if (ChkcollwithUFO(pistol.lstbullet[i].body.BoundingBox, pistol))
                     {
                         pistol.lstbullet[i].isActive = false;
                         pistol.lstbullet[i].sceneObject.Visibility = ObjectVisibility.None;
                         pistol.lstbullet[i].body.Position = pistol.body.Position;
                     }
-                    if (ChkcollwithCCMS(pistol.lstbullet[i].body.BoundingBox))
+                    if (ChkcollwithCCMS(pistol.lstbullet[i].body.BoundingBox, pistol))
                     {
                         pistol.lstbullet[i].isActive = false;
                         pistol.lstbullet[i].sceneObject.Visibility = ObjectVisibility.None;
@@ -489,13 +489,13 @@ namespace GameTemplateUpdated
                     }
                     UGI.lstbullet[i].UpdateWorld();
 
-                    if (ChkcollwithUFO(UGI.lstbullet[i].body.BoundingBox))
+                    if (ChkcollwithUFO(UGI.lstbullet[i].body.BoundingBox, UGI))
                     {
                         UGI.lstbullet[i].isActive = false;
                         UGI.lstbullet[i].sceneObject.Visibility = ObjectVisibility.None;
                         UGI.lstbullet[i].body.Position = UGI.body.Position;
                     }
-                    if (ChkcollwithCCMS(UGI.lstbullet[i].body.BoundingBox))
+                    if (ChkcollwithCCMS(UGI.lstbullet[i].body.BoundingBox, UGI))
                     {
                         UGI.lstbullet[i].isActive = false;
                         UGI.lstbullet[i].sceneObject.Visibility = ObjectVisibility.None;
@@ -531,13 +531,13 @@ namespace GameTemplateUpdated
                     }
                     machineGun.lstbullet[i].UpdateWorld();
 
-                    if (ChkcollwithUFO(machineGun.lstbullet[i].body.BoundingBox))
+                    if (ChkcollwithUFO(machineGun.lstbullet[i].body.BoundingBox, machineGun))
                     {
                         machineGun.lstbullet[i].isActive = false;
                         machineGun.lstbullet[i].sceneObject.Visibility = ObjectVisibility.None;
                         machineGun.lstbullet[i].body.Position = machineGun.body.Position;
                     }
-                    if (ChkcollwithCCMS(machineGun.lstbullet[i].body.BoundingBox))
+                    if (ChkcollwithCCMS(machineGun.lstbullet[i].body.BoundingBox, machineGun))
                     {
                         machineGun.lstbullet[i].isActive = false;
                         machineGun.lstbullet[i].sceneObject.Visibility = ObjectVisibility.None;
@@ -573,13 +573,13 @@ namespace GameTemplateUpdated
                     }
                     laserGun.lstbullet[i].UpdateWorld();
 
-                    if (ChkcollwithUFO(laserGun.lstbullet[i].body.BoundingBox))
+                    if (ChkcollwithUFO(laserGun.lstbullet[i].body.BoundingBox, laserGun))
                     {
                         laserGun.lstbullet[i].isActive = false;
                         laserGun.lstbullet[i].sceneObject.Visibility = ObjectVisibility.None;
                         laserGun.lstbullet[i].body.Position = laserGun.body.Position;
                     }
-                    if (ChkcollwithCCMS(laserGun.lstbullet[i].body.BoundingBox))
+                    if (ChkcollwithCCMS(laserGun.lstbullet[i].body.BoundingBox, laserGun))
                     {
                         laserGun.lstbullet[i].isActive = false;
                         laserGun.lstbullet[i].sceneObject.Visibility = ObjectVisibility.None;
@@ -614,13 +614,13 @@ namespace GameTemplateUpdated
                         missileLauncher.lstbullet[i].sceneObject.Visibility = ObjectVisibility.None;
                         missileLauncher.lstbullet[i].body.Position = missileLauncher.body.Position;
                     }
-                    if (ChkcollwithUFO(missileLauncher.lstbullet[i].body.BoundingBox))
+                    if (ChkcollwithUFO(missileLauncher.lstbullet[i].body.BoundingBox, missileLauncher))
                     {
                         missileLauncher.lstbullet[i].isActive = false;
                         missileLauncher.lstbullet[i].sceneObject.Visibility = ObjectVisibility.None;
                         missileLauncher.lstbullet[i].body.Position = missileLauncher.body.Position;
                     }
-                    if (ChkcollwithCCMS(missileLauncher.lstbullet[i].body.BoundingBox))
+                    if (ChkcollwithCCMS(missileLauncher.lstbullet[i].body.BoundingBox, missileLauncher))
                     {
                         missileLauncher.lstbullet[i].isActive = false;
                         missileLauncher.lstbullet[i].sceneObject.Visibility = ObjectVisibility.None;
@@ -651,7 +651,7 @@ namespace GameTemplateUpdated
                 else
                 {
                     missileLauncher.lstbullet[i].sceneObject.Visibility = ObjectVisibility.None;
-                    missileLauncher.lstbullet[i].body.Position = machineGun.body.Position;
+                    missileLauncher.lstbullet[i].body.Position = missileLauncher.body.Position;
                 }
             }
             #endregion missileLauncher
@@ -791,8 +791,9 @@ namespace GameTemplateUpdated
         /// Checks Collision with Pistol's or UGI's or  MachineGun's or LaserBullet's Bounding Box and Normal UFO or Stealth UFO given as parameter. 
         /// </summary>
         /// <param name="bb"></param>
+        /// <param name="gun">The gun that fired the bullet: its damage is dealt.</param>
         /// <returns></returns>
-        public bool ChkcollwithUFO(BoundingBox bb)
+        public bool ChkcollwithUFO(BoundingBox bb, Gun gun)
         {
             for (int i = 0; i < SceneEnv.lstufo.Count; i++)
             {
@@ -811,7 +812,7 @@ namespace GameTemplateUpdated
                         }
                         else { makeCollision = true; }
 
-                        if (currentGun != missileLauncher)
+                        if (gun != missileLauncher)
                         {
                             currentUFo.Health= currentUFo.Health - 4;
                         }
@@ -845,8 +846,9 @@ namespace GameTemplateUpdated
         /// Checks Collision with Pistol's or UGI's or  MachineGun's or LaserBullet's Bounding Box and CropMachines given as parameter. 
         /// </summary>
         /// <param name="bb"></param>
+        /// <param name="gun">The gun that fired the bullet: its damage is dealt.</param>
         /// <returns></returns>
-        public bool ChkcollwithCCMS(BoundingBox bb)
+        public bool ChkcollwithCCMS(BoundingBox bb, Gun gun)
         {
             for (int i = 0; i < SceneEnv.lstCropMachines.Count; i++)
             {
@@ -857,7 +859,7 @@ namespace GameTemplateUpdated
                         if (SceneEnv.lstCropMachines[i].body.BoundingBox.Intersects(bb))
                         {
                             currentCM = SceneEnv.lstCropMachines[i];
-                            if (currentGun != missileLauncher)
+                            if (gun != missileLauncher)
                             {
                                 currentCM.Health = currentCM.Health - 25;
                             }
@@ -1560,7 +1562,7 @@ namespace GameTemplateUpdated
                 SceneEnv.propMissileLancher.sceneObject.Visibility = ObjectVisibility.RenderedAndCastShadow;
             }
 
-            if (Engine.KeyBoardDevice.IsKeyDown(Keys.U) || Engine.GamePadDevice.WasButtonPressed(Buttons.LeftTrigger))
+            if (Engine.KeyBoardDevice.WasKeyPressed(Keys.U) || Engine.GamePadDevice.WasButtonPressed(Buttons.LeftTrigger))
             {
                 if (SceneEnv.NoGrenadesLeft > 0)
                 {

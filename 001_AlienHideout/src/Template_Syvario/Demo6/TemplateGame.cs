@@ -152,7 +152,7 @@ namespace AlienHideout
 
             #region INSTRUCTIONS SECTION
             //General handling of MenuScreens
-            for (int i = 0; i < 13; i++)
+            for (int i = 0; i < 14; i++)
             {
                 if (!levelManager.MenuSystem.MenuScreens[i].isStaticPage)
                 {
