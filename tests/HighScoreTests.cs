@@ -184,8 +184,9 @@ namespace AlienHideout.Tests
         }
 
         /// <summary>
-        /// HighScores' rules (new player, same player same mode, same player other mode, top ten by level),
-        /// saved, reloaded through the storage replacement; a missing or unreadable file gives the default data.
+        /// HighScores' rules (new player, same player same mode, same player other modes, top ten by level),
+        /// saved, reloaded through the storage replacement; a missing or unreadable file gives the default data;
+        /// the ranking by levels of the other SaveHighScore.
         /// </summary>
         [Fact]
         public void HighScoresRulesSaveAndReload()
@@ -208,6 +209,8 @@ namespace AlienHideout.Tests
                 HighScores.SaveHighScore("Ann", 3, 5, "Wipeout");
                 Assert.Equal(new[] { "Wipeout", "Adventure" }, new[] { Scores.GameThemes[0], Scores.GameThemes[1] });
                 Assert.Equal(new[] { 3, 2 }, new[] { Scores.Level[0], Scores.Level[1] });
+                HighScores.SaveHighScore("Ann", 1, 7, "Survival");
+                Assert.Equal(7, Scores.Score[Row("Ann", "Survival")]);
 
                 for (int level = 4; level <= 12; level++)
                     HighScores.SaveHighScore("Bob" + level, level, level * 10, "Wipeout");
@@ -229,6 +232,11 @@ namespace AlienHideout.Tests
                 new HighScores(10, device);
                 Assert.Equal(10, Scores.Count);
                 Assert.All(Scores.PlayerName, Assert.Null);
+
+                // ranked by each player's own total of levels
+                HighScores.SaveHighScore("Dee", 9, 0, 0, 0);
+                HighScores.SaveHighScore("Eve", 1, 0, 0, 0);
+                Assert.Equal(new[] { "Dee", "Eve" }, new[] { Scores.PlayerName[0], Scores.PlayerName[1] });
             }
             finally
             {

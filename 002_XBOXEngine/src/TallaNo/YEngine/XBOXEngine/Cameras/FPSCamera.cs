@@ -19,7 +19,7 @@ namespace YEngine
         List<GameObject> targetObjects = new List<GameObject>();
         Vector3 lookatOffset = new Vector3(15, 3, 0);
         BoundingBox cbb, fpsBoundary;
-        Vector3 eulerRotation, position, minPos, maxPos;
+        Vector3 eulerRotation, position, minPos = new Vector3(float.MinValue), maxPos = new Vector3(float.MaxValue);
         GameObject gameObject;
         int targetObjCount;
         Vector3 tempVec;
@@ -99,6 +99,8 @@ namespace YEngine
                 minPos = gameObject.MinPosition;
                 maxPos = gameObject.MaxPosition;
             }
+            else
+                eulerRotation = rotation;
 
             cbb = new BoundingBox(Position - new Vector3(5, 5, 5), Position + new Vector3(5, 5, 5));
             isCollidingWithTargets = VerifyCollision(cbb);
@@ -120,6 +122,11 @@ namespace YEngine
                     Position = position;
                     translation = Vector3.Transform(camOffset, Rotation);
                     Position += translation;
+                }
+                else
+                {
+                    Position += Vector3.Transform(translation, Rotation);
+                    LookAt = Position + Vector3.Transform(lookatOffset, Rotation);
                 }
                 translation = Vector3.Zero;
             }

@@ -290,8 +290,7 @@ namespace YEngine
         {
             try
             {
-                StorageContainer container = OpenContainer(device, "AlienHideout");
-
+                using (StorageContainer container = OpenContainer(device, "AlienHideout"))
                 using (Stream stream = container.OpenFile("highscores.lst", FileMode.Create))
                 {
                     XmlSerializer serializer = new XmlSerializer(typeof(HighScoreData));
@@ -300,8 +299,6 @@ namespace YEngine
                     serializer.Serialize(stream, (HighScoreData)GlobalVariablePool.GetValue("HighScoreData"));
                     stream.Close();
                 }
-
-                container.Dispose();
             }
             catch (Exception)
             {
@@ -310,9 +307,9 @@ namespace YEngine
 
         private static void LoadHighScores(StorageDevice device)
         {
-            StorageContainer container = OpenContainer(device, "AlienHideout");
             HighScoreData HighScoreData;
 
+            using (StorageContainer container = OpenContainer(device, "AlienHideout"))
             using (Stream stream = container.OpenFile("highscores.lst", FileMode.Open))
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(HighScoreData));
@@ -324,8 +321,6 @@ namespace YEngine
 
                 stream.Close();
             }
-
-            container.Dispose();
         }
 
         public static void SaveHighScore(string playerName, int currentlevel)
@@ -397,7 +392,7 @@ namespace YEngine
                         rRecord.Difficult = currentDifficultLevel;
                         rRecord.prestigePoints += prestigePoints;
                     }
-                    rRecord.totalScore = currentEasyLevel + currentMediumLevel + currentDifficultLevel;
+                    rRecord.totalScore = rRecord.Easy + rRecord.Medium + rRecord.Difficult;
                     lstRecords.Add(rRecord);
                 }
             }
@@ -513,7 +508,7 @@ namespace YEngine
                         check = check + 1;
                     }
                 }
-                if (isEqual == true && check == 1)
+                if (isEqual == true && !YEngineUtilities.Exists(lstRecords, (r1) => r1.name == playerName && r1.storedgametheme == gametheme))
                 {
                     Record rRecord = new Record(playerName, zombiesKilled, currentLevel, gametheme);
                     lstRecords.Add(rRecord);
