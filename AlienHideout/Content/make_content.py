@@ -345,7 +345,7 @@ ANIMATIONS = ['Walk', 'Jump', 'die', 'Punch', 'thinking', 'avatar_gun_idle_v001'
 
 
 def make_custom():
-    # Game1 loads these with the game's ContentManager (root "Content") as "Content/AvatarAnimations/...".
+    # TemplateGame loads these with the game's ContentManager (root "Content") as "Content/AvatarAnimations/...".
     for name in ANIMATIONS:
         write_xnb('Content/AvatarAnimations/' + name, ['CustomAvatarAnimation.CustomAvatarAnimationDataReader, Stubs'],
                   xstr(name) + struct.pack('<q', 3 * SECOND // 2))

@@ -1,7 +1,7 @@
 namespace AlienHideout
 {
     /// <summary>
-    /// Avatar animations, valued as their index in SceneEnv.animations (the order Game1 loads them in).
+    /// Avatar animations, valued as their index in SceneEnv.animations (the order TemplateGame loads them in).
     /// </summary>
     public enum AnimationType
     {
