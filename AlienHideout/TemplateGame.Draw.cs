@@ -152,7 +152,7 @@ namespace AlienHideout
                     {
                         if (!GameTemplateUpdated.SceneEnv.showScoreUp)
                         {
-                            GameTemplateUpdated.SceneEnv.showScoreScale = GameTemplateUpdated.SceneEnv.showScoreScale + worldScale;
+                            GameTemplateUpdated.SceneEnv.showScoreScale = GameTemplateUpdated.SceneEnv.showScoreScale + 0.1f;
                             if (GameTemplateUpdated.SceneEnv.showScoreScale > 1.0f)
                             {
                                 GameTemplateUpdated.SceneEnv.showScoreUp = true;

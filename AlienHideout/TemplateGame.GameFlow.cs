@@ -182,7 +182,7 @@ namespace AlienHideout
 
         private void LevelRestart()
         {
-            Player.Health = moveScale;
+            Player.Health = 100;
             this.isPausedForObjectives = false;
 
             if (SceneEnv.gameTheme == GameTheme.Adventure)
@@ -287,7 +287,7 @@ namespace AlienHideout
             lstarrow[1].body.Position = new Vector3(-124.9f, 0.5f, -42.53f);
             lstarrow[1].body.EulerRotation = new Vector3(0, MathHelper.ToRadians(-30), 0);
 
-            lstarrow[2].body.Position = new Vector3(-moveScale, 0.5f, -27.5f);
+            lstarrow[2].body.Position = new Vector3(-100, 0.5f, -27.5f);
             lstarrow[2].body.EulerRotation = new Vector3(0, MathHelper.ToRadians(100), 0);
 
             lstarrow[3].body.Position = new Vector3(-55.5f, 0.5f, 0);

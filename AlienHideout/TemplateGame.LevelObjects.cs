@@ -27,7 +27,7 @@ namespace AlienHideout
         {
             if (Engine.GamePadDevice.leftMotor > 0)
             {
-                Engine.GamePadDevice.leftMotor -= worldScale;
+                Engine.GamePadDevice.leftMotor -= 0.1f;
                 Engine.GamePadDevice.SetVibration(Engine.GamePadDevice.leftMotor, Engine.GamePadDevice.rightMotor);
             }
             else if (Engine.GamePadDevice.leftMotor != 0)
@@ -35,7 +35,7 @@ namespace AlienHideout
 
             if (Engine.GamePadDevice.rightMotor > 0)
             {
-                Engine.GamePadDevice.rightMotor -= worldScale;
+                Engine.GamePadDevice.rightMotor -= 0.1f;
                 Engine.GamePadDevice.SetVibration(Engine.GamePadDevice.leftMotor, Engine.GamePadDevice.rightMotor);
             }
             else if (Engine.GamePadDevice.rightMotor != 0)

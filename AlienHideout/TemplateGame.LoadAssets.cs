@@ -67,7 +67,7 @@ namespace AlienHideout
                 Model BaseModal = Engine.Content.Load<Model>(@"Content/Models/Base/aa_minibase_v002");
 
                 SceneEnv.minBase = new SunburnObject();
-                SceneEnv.minBase.body = new GameObject(ref BaseModal, new Vector3(moveScale, 0, -90), BoundingBoxTypes.Sphere);
+                SceneEnv.minBase.body = new GameObject(ref BaseModal, new Vector3(100, 0, -90), BoundingBoxTypes.Sphere);
                 SceneEnv.minBase.body.SetBoundaryPoints(minPos, maxPos);
                 SceneEnv.minBase.body.Scale = new Vector3(1f);
                 SceneEnv.minBase.body.BoundingBoxSize = new Vector3(30f, 30f, 50f);
@@ -188,7 +188,7 @@ namespace AlienHideout
 
                     #region Alien body
 
-                    alien.body.position = RandomVarClass.GetRandomVector3(new Vector3(-100, 0, -100), new Vector3(moveScale, 0, moveScale));
+                    alien.body.position = RandomVarClass.GetRandomVector3(new Vector3(-100, 0, -100), new Vector3(100, 0, 100));
 
                     sceneInterface.ObjectManager.Submit(alien.body.AnimationSceneObject);
                     alien.body.BoundingBoxSize = new Vector3(2f, 12f, 2f);
@@ -218,7 +218,7 @@ namespace AlienHideout
                     };
 
                     cropMachine.Index = i;
-                    cropMachine.Health = moveScale;
+                    cropMachine.Health = 100;
 
                     cropMachine.IsBurned = false;
                     cropMachine.CMFireBalls = new CropMachine.FireBall[4];

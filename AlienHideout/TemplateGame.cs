@@ -144,7 +144,7 @@ namespace AlienHideout
         List<Arrow> lstarrow = new List<Arrow>();
         Player player;
         Base Base1 = new Base();
-        SceneEnv scvenv = new SceneEnv();
+        SceneEnv sceneEnv = new SceneEnv();
         FrameRateCounter fps;
         string levelEndScreenText = null;
 

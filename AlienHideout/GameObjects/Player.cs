@@ -59,7 +59,7 @@ namespace GameTemplateUpdated
         public static int MoneyLeft = 0;
         public static int selectedWeapon = 0;
         public static List<Gun> lstAvailableWeapons = new List<Gun>();
-        public SceneEnv scvenv;
+        public SceneEnv sceneEnv;
         private bool isGranadeFired = false;       //Check is grenade fired
         public Vector3 eulerRot;
         public Matrix bulletRot;
