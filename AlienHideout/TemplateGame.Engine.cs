@@ -99,7 +99,7 @@ namespace AlienHideout
         /// </summary>
         void LoadLevelManager()
         {
-            levelManager = new LevelManager((Game)this);
+            levelManager = new LevelManager(this);
             // Setup a global variable pool
             YEngine.GlobalVariablePool.Add<int>("score", 0);
 

@@ -18,9 +18,6 @@ using SynapseGaming.LightingSystem.Editor;
 using YEngine;
 using GameTemplateUpdated;
 
-
-using Microsoft.Xna.Framework.Input;
-
 namespace AlienHideout
 {
     public partial class TemplateGame : Game
@@ -151,7 +148,6 @@ namespace AlienHideout
         private void UpdateScoreData(int level, int zombiesKilled)
         {
 
-            HighScoreData data = (HighScoreData)GlobalVariablePool.GetValue("HighScoreData");
             HighScores.SaveHighScore( this.levelManager.MenuSystem.PlayerName,level, zombiesKilled, SceneEnv.gameTheme.ToString());
             
         }

@@ -439,8 +439,7 @@ namespace AlienHideout
                 #endregion
 
                 #region Loading Weapons shop
-                Gun pistolGun = new Gun();
-                pistolGun = player.pistol;
+                Gun pistolGun = player.pistol;
                 pistolGun.texture = Engine.Content.Load<Texture2D>(@"Content/Models/WeaponShop/pistol_640");
                 pistolGun.IsBought = true;
                 pistolGun.isSelected = true;
@@ -458,8 +457,7 @@ namespace AlienHideout
                 pistolGun.ammunoTex = Engine.Content.Load<Texture2D>(@"Content/shoping screen/pistol_magazine");
 
 
-                Gun UGIGun = new Gun();
-                UGIGun = player.UGI;
+                Gun UGIGun = player.UGI;
                 UGIGun.texture = Engine.Content.Load<Texture2D>(@"Content/Models/WeaponShop/ugi_640");
                 UGIGun.IsBought = false;
                 UGIGun.isSelected = false;
@@ -477,8 +475,7 @@ namespace AlienHideout
                 UGIGun.ammunoTex = Engine.Content.Load<Texture2D>(@"Content/shoping screen/ugi_magazine");
 
 
-                Gun machineGun = new Gun();
-                machineGun = player.machineGun;
+                Gun machineGun = player.machineGun;
                 machineGun.texture = Engine.Content.Load<Texture2D>(@"Content/Models/WeaponShop/machine_gun_640");
                 machineGun.IsBought = false;
                 machineGun.isSelected = false;
@@ -495,8 +492,7 @@ namespace AlienHideout
                 machineGun.currentGunTex = Engine.Content.Load<Texture2D>(@"Content/Models/WeaponShop/machine_gun");
                 machineGun.ammunoTex = Engine.Content.Load<Texture2D>(@"Content/shoping screen/machine_gun_magazine");
 
-                Gun laserGuns = new Gun();
-                laserGuns = player.laserGun;
+                Gun laserGuns = player.laserGun;
                 laserGuns.texture = Engine.Content.Load<Texture2D>(@"Content/Models/WeaponShop/laser_gun_640");
                 laserGuns.IsBought = false;
                 laserGuns.isSelected = false;
@@ -513,8 +509,7 @@ namespace AlienHideout
                 laserGuns.currentGunTex = Engine.Content.Load<Texture2D>(@"Content/Models/WeaponShop/laser_gun");
                 laserGuns.ammunoTex = Engine.Content.Load<Texture2D>(@"Content/shoping screen/machine_gun_magazine");
 
-                Gun missileLaucherGun = new Gun();
-                missileLaucherGun = player.missileLauncher;
+                Gun missileLaucherGun = player.missileLauncher;
                 missileLaucherGun.texture = Engine.Content.Load<Texture2D>(@"Content/Models/WeaponShop/rocket_lancher_640");
                 missileLaucherGun.IsBought = false;
                 missileLaucherGun.isSelected = false;

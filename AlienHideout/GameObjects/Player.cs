@@ -12,9 +12,6 @@ using Microsoft.Xna.Framework.Input;
 using SynapseGaming.LightingSystem.Core; 
 using SynapseGaming.LightingSystem.Editor; 
 using SynapseGaming.LightingSystem.Collision;
-using SynapseGaming.LightingSystem.Core;
-using SynapseGaming.LightingSystem.Editor;
-using SynapseGaming.LightingSystem.Rendering;
 
 using YEngine;
 

@@ -234,56 +234,56 @@ namespace YEngine
         {
             HighScoreData HighScoreData = (HighScoreData)GlobalVariablePool.GetValue("HighScoreData");
 
-            int index = (HighScoreData.PlayerName.ToList().IndexOf(Playername));
+            int index = HighScoreData.PlayerName.ToList().IndexOf(Playername);
 
             if (index == -1)
             {
                 return 0;
             }
             else
-                return HighScoreData.Easy[(HighScoreData.PlayerName.ToList().IndexOf(Playername))];
+                return HighScoreData.Easy[index];
         }
 
         public static int GetCurrentDeliveranceLevel(string Playername)
         {
             HighScoreData HighScoreData = (HighScoreData)GlobalVariablePool.GetValue("HighScoreData");
 
-            int index = (HighScoreData.PlayerName.ToList().IndexOf(Playername));
+            int index = HighScoreData.PlayerName.ToList().IndexOf(Playername);
 
             if (index == -1)
             {
                 return 0;
             }
             else
-                return HighScoreData.Medium[(HighScoreData.PlayerName.ToList().IndexOf(Playername))];
+                return HighScoreData.Medium[index];
         }
 
         public static int GetCurrentWeekendFunLevel(string Playername)
         {
             HighScoreData HighScoreData = (HighScoreData)GlobalVariablePool.GetValue("HighScoreData");
 
-            int index = (HighScoreData.PlayerName.ToList().IndexOf(Playername));
+            int index = HighScoreData.PlayerName.ToList().IndexOf(Playername);
 
             if (index == -1)
             {
                 return 0;
             }
             else
-                return HighScoreData.Difficult[(HighScoreData.PlayerName.ToList().IndexOf(Playername))];
+                return HighScoreData.Difficult[index];
         }
 
         public static int GetCurrentAchievement(string Playername)
         {
             HighScoreData HighScoreData = (HighScoreData)GlobalVariablePool.GetValue("HighScoreData");
 
-            int index = (HighScoreData.PlayerName.ToList().IndexOf(Playername));
+            int index = HighScoreData.PlayerName.ToList().IndexOf(Playername);
 
             if (index == -1)
             {
                 return 0;
             }
             else
-                return HighScoreData.Level[(HighScoreData.PlayerName.ToList().IndexOf(Playername))];
+                return HighScoreData.Level[index];
         }
 
         public static void SaveHighScores(StorageDevice device)
