@@ -43,7 +43,7 @@ namespace AlienHideout
                 #region Draw and Update Information -->3d model scene etc..
                 if (IsActive && level1[1].Visible == true && Engine.StateOfGame == StateOfGame.Running &&
                     (gameState == GamePlayState.Run || gameState == GamePlayState.MiniGame ||
-                    gameState == GamePlayState.Camerazoom) && levelManager.levelManagerState != 0)
+                    gameState == GamePlayState.Camerazoom) && levelManager.levelManagerState != LevelManagerState.MainMenu)
                 {
                     sceneState.BeginFrameRendering(Engine.camera.ViewMatrix, Engine.camera.ProjectionMatrix, gameTime, env,
                         frameBuffers, true);
@@ -86,7 +86,7 @@ namespace AlienHideout
 
                 #region Game Play Stuff -->HUD Rendering, Health, Amunitions etc.
                 Engine.SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
-                if (gameState == GamePlayState.Run && levelManager.levelManagerState != 0)
+                if (gameState == GamePlayState.Run && levelManager.levelManagerState != LevelManagerState.MainMenu)
                 {
                     //For HUD
                     Engine.SpriteBatch.Draw(HUD_Time_backgroundTex,
@@ -846,7 +846,7 @@ namespace AlienHideout
                 #region Menu
                 // For Menu
                 if (threadFlag == false && (gameState == GamePlayState.Menu || gameState == GamePlayState.Run ||
-                    gameState == GamePlayState.StartScreen) && levelManager.levelManagerState == 0)
+                    gameState == GamePlayState.StartScreen) && levelManager.levelManagerState == LevelManagerState.MainMenu)
                 {
                     levelManager.MenuSystem.Draw();
                 }
