@@ -35,7 +35,7 @@ namespace AlienHideout.Tests
             yield return run.InState("Run");
         }
 
-        /// <summary>Job 5: intro text, A, the map (the mark walks to the target, ting), objectives, transition, play.</summary>
+        /// <summary>Intro text, A, the map (the mark walks to the target, ting), objectives, transition, play.</summary>
         [Fact]
         public void IntroMapObjectivesAndTransitionLeadToPlay()
         {
@@ -61,7 +61,7 @@ namespace AlienHideout.Tests
             Assert.NotEqual(ObjectVisibility.None, SceneEnv.minBase.sceneObject.Visibility);
         }
 
-        /// <summary>Job 8 and 7: stick moves and turns, Up pitches, X zooms, DPad switches guns, trigger fires (the bullet model), U throws one grenade a press.</summary>
+        /// <summary>Stick moves and turns, Up pitches, X zooms, DPad switches guns, trigger fires (the bullet model), U throws one grenade a press.</summary>
         [Fact]
         public void PlayerMovesTurnsZoomsSwitchesFiresAndThrows()
         {
@@ -121,7 +121,7 @@ namespace AlienHideout.Tests
             Assert.Equal(3, SceneEnv.NoGrenadesLeft);
         }
 
-        /// <summary>Job 7: aliens, UFOs and crop machines act; bullets and grenades kill them; boxes, scanner.</summary>
+        /// <summary>Aliens, UFOs and crop machines act; bullets and grenades kill them; boxes, scanner.</summary>
         [Fact]
         public void EnemiesActAndBulletsGrenadesAndBoxesWork()
         {
@@ -191,7 +191,7 @@ namespace AlienHideout.Tests
             yield return () => SceneEnv.AMEcollected;
         }
 
-        /// <summary>Job 5: O (keys) or Y shows the objectives during play, Y returns to it.</summary>
+        /// <summary>O (keys) or Y shows the objectives during play, Y returns to it.</summary>
         [Fact]
         public void ObjectivesShowDuringPlay()
         {
@@ -261,7 +261,7 @@ namespace AlienHideout.Tests
             return 0;
         }
 
-        /// <summary>Job 5: objectives met, score data kept, "Ready for more?", A, the map, level 2; dying: "Try Again?".</summary>
+        /// <summary>Objectives met, score data kept, "Ready for more?", A, the map, level 2; dying: "Try Again?".</summary>
         [Fact]
         public void LevelEndLeadsToNextLevelAndDeathToTryAgain()
         {
@@ -295,7 +295,7 @@ namespace AlienHideout.Tests
             Assert.Equal(100, Player.Health);
         }
 
-        /// <summary>Job 12: in trial mode reaching level 3 shows "Trial period expired" and returns to the menu.</summary>
+        /// <summary>In trial mode reaching level 3 shows "Trial period expired" and returns to the menu.</summary>
         [Fact]
         public void TrialEndsBeforeLevelThree()
         {
@@ -316,7 +316,7 @@ namespace AlienHideout.Tests
             Assert.Same(levelManager.MenuSystem.MenuScreens[10], levelManager.MenuSystem.ActiveScreen);
         }
 
-        /// <summary>Job 5 in full mode: levels 1 to 12, then "Congratulations!!!" and back to the menu.</summary>
+        /// <summary>In full mode: levels 1 to 12, then "Congratulations!!!" and back to the menu.</summary>
         [Fact]
         public void FullGameGoesToTwelveThenCongratulations()
         {

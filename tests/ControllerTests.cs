@@ -10,7 +10,7 @@ using YEngine;
 
 namespace AlienHideout.Tests
 {
-    /// <summary>Job 13 (controller) and the engine rules under it: pressed-this-frame input, CheckTime.</summary>
+    /// <summary>The controller and the engine rules under it: pressed-this-frame input, CheckTime.</summary>
     public class ControllerTests
     {
         /// <summary>Presses and releases a button, each held until the game has seen it (a slow game updates several times a poll).</summary>

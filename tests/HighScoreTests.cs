@@ -111,7 +111,7 @@ namespace AlienHideout.Tests
             run.Pad.Release(Buttons.A);
         }
 
-        /// <summary>Job 11 in trial: the level end is recorded, Hall of Fame shows it, and nothing is written.</summary>
+        /// <summary>In trial: the level end is recorded, Hall of Fame shows it, and nothing is written.</summary>
         [Fact]
         public void TrialLevelEndIsRecordedAndListedButNotWritten()
         {
@@ -145,7 +145,7 @@ namespace AlienHideout.Tests
         }
 
         /// <summary>
-        /// Job 11 in full mode: a Wipeout level end is written on exit to highscores.lst, loaded at the next
+        /// In full mode: a Wipeout level end is written on exit to highscores.lst, loaded at the next
         /// start and listed again in Hall of Fame.
         /// </summary>
         [Fact]

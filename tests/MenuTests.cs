@@ -11,7 +11,7 @@ using YEngine;
 
 namespace AlienHideout.Tests
 {
-    /// <summary>Issue 5: start, menus, settings, trial lock, pause and exit, played with keys and pad.</summary>
+    /// <summary>Start, menus, settings, trial lock, pause and exit, played with keys and pad.</summary>
     public class MenuTests
     {
         static MenuSystem Menus(GameRun run) { return run.Field<LevelManager>("levelManager").MenuSystem; }
@@ -28,7 +28,7 @@ namespace AlienHideout.Tests
             yield return run.InState("Menu");
         }
 
-        /// <summary>Job 2: Start/A -> storage prompt answered -> main menu with a random avatar (nobody signed in).</summary>
+        /// <summary>Start/A -> storage prompt answered -> main menu with a random avatar (nobody signed in).</summary>
         [Fact]
         public void StartScreenAsksForStorageThenOpensMainMenu()
         {
@@ -45,7 +45,7 @@ namespace AlienHideout.Tests
             Assert.Same(Screen(run, 0), Menus(run).ActiveScreen);
         }
 
-        /// <summary>Job 3: every main-menu target opens and Back returns; selection moves (and wraps) on keys and pad with the sound.</summary>
+        /// <summary>Every main-menu target opens and Back returns; selection moves (and wraps) on keys and pad with the sound.</summary>
         [Fact]
         public void MainMenuTargetsOpenAndBackReturns()
         {
@@ -90,7 +90,7 @@ namespace AlienHideout.Tests
             yield return Shows(run, 2);
         }
 
-        /// <summary>Job 4: each setting changes what it names, and the screen shows it when opened again.</summary>
+        /// <summary>Each setting changes what it names, and the screen shows it when opened again.</summary>
         [Fact]
         public void SettingsChangeWhatTheyNameAndShowItAgain()
         {
@@ -154,7 +154,7 @@ namespace AlienHideout.Tests
             return combo.ComboItems[combo.selectedIndex].text;
         }
 
-        /// <summary>Job 12: trial message, "Unlock FullGame" (stays trial), Wipeout locked; a switch to full mode lifts both.</summary>
+        /// <summary>Trial message, "Unlock FullGame" (stays trial), Wipeout locked; a switch to full mode lifts both.</summary>
         [Fact]
         public void TrialLocksAndFullModeUnlocks()
         {
@@ -203,7 +203,7 @@ namespace AlienHideout.Tests
             Assert.Equal(LevelManager.LMGameTheme.wipeout, run.Field<LevelManager>("levelManager").GameThemeReturn);
         }
 
-        /// <summary>Job 10 (and Invert Y in play): pause, Resume, Options and back, Back To Menu resetting the game.</summary>
+        /// <summary>Pause, Resume, Options and back, Invert Y in play, Back To Menu resetting the game.</summary>
         [Fact]
         public void PauseResumeOptionsAndBackToMenu()
         {
@@ -264,7 +264,7 @@ namespace AlienHideout.Tests
             Assert.Single(Player.lstAvailableWeapons);
         }
 
-        /// <summary>Job 14: Back asks "Exit game?"; B says no; A leaves the game.</summary>
+        /// <summary>Back asks "Exit game?"; B says no; A leaves the game.</summary>
         [Fact]
         public void BackAsksThenExits()
         {

@@ -9,7 +9,7 @@ namespace AlienHideout.Tests
 {
     public class StartTests
     {
-        /// <summary>Job 1: splash, logo video, then the start screen (MenuScreens[10]).</summary>
+        /// <summary>Splash, logo video, then the start screen (MenuScreens[10]).</summary>
         [Fact]
         public void StartsThroughSplashAndLogoToTheStartScreen()
         {

@@ -12,7 +12,7 @@ using YEngine;
 namespace AlienHideout.Tests
 {
     /// <summary>
-    /// Jobs 6 and 9: Wipeout mode (full game, through the test's own switch of the Guide stand-in) and the weapon shop.
+    /// Wipeout mode (full game, through the test's own switch of the Guide stand-in) and the weapon shop.
     /// </summary>
     public class WipeoutShopTests
     {
@@ -60,7 +60,7 @@ namespace AlienHideout.Tests
         #endregion
 
         /// <summary>
-        /// Job 6: Wipeout starts through the transition, goes from level to level with its UFOs and crop machines
+        /// Wipeout starts through the transition, goes from level to level with its UFOs and crop machines
         /// (no more than the level allows), and after level 20 back to the menu.
         /// </summary>
         [Fact]
@@ -115,7 +115,7 @@ namespace AlienHideout.Tests
             Assert.Same(levelManager.MenuSystem.MenuScreens[0], levelManager.MenuSystem.ActiveScreen);
         }
 
-        /// <summary>Job 9: X opens the shop; DPad browses; A buys the gun, then a box of its ammunition; X returns.</summary>
+        /// <summary>X opens the shop; DPad browses; A buys the gun, then a box of its ammunition; X returns.</summary>
         [Fact]
         public void ShopSellsTheGunThenItsAmmunition()
         {
@@ -144,7 +144,7 @@ namespace AlienHideout.Tests
             yield return run.InState("LevelEndScreen");
         }
 
-        /// <summary>Job 9, in play: the bought gun is the player's in the next level, firing uses its ammunition, Back To Menu clears it.</summary>
+        /// <summary>In play: the bought gun is the player's in the next level, firing uses its ammunition, Back To Menu clears it.</summary>
         [Fact]
         public void BoughtGunServesInTheNextLevelUntilBackToMenu()
         {
