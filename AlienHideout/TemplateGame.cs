@@ -409,7 +409,7 @@ namespace AlienHideout
             
             // Vibration Setting
             SceneEnv.VibrationChanged += new
-                EventHandler(SceneEnv.Game2_VibrationChanged);
+                EventHandler(SceneEnv.SceneEnv_VibrationChanged);
 
 
 

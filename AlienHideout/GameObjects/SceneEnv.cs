@@ -251,7 +251,7 @@ namespace GameTemplateUpdated
             {
                 leftVibration = value;
                 if (VibrationChanged != null)
-                    Game2_VibrationChanged(null, EventArgs.Empty);
+                    SceneEnv_VibrationChanged(null, EventArgs.Empty);
             }
         }
         public static float RightVibration
@@ -261,7 +261,7 @@ namespace GameTemplateUpdated
             {
                 rightVibration = value;
                 if (VibrationChanged != null)
-                    Game2_VibrationChanged(null, EventArgs.Empty);
+                    SceneEnv_VibrationChanged(null, EventArgs.Empty);
             }
         }
         public static event EventHandler VibrationChanged;
@@ -269,7 +269,7 @@ namespace GameTemplateUpdated
         /// <summary>
         /// Determines if the Gamepad should vibrate or not.
         /// </summary>
-        public static void Game2_VibrationChanged(object sender, EventArgs e)
+        public static void SceneEnv_VibrationChanged(object sender, EventArgs e)
         {
             if (leftVibration != 0 || rightVibration != 0)
                 Engine.GamePadDevice.SetVibration(leftVibration, rightVibration);
